@@ -1,0 +1,601 @@
+using System;
+#if ACT8
+using System.Security;
+using System.ComponentModel;
+using Act.Backup;
+using Act.Shared.Engines;
+using Act.UI.Contacts.Models;
+using Act.UI.Contacts;
+using Act.UI.Shared;
+using Act.UI.Selection.Engine;
+using Act.UI.Selection.Commands;
+using Act.UI.Selection.Controls;
+using Act.UI.Email;
+using Act.Unicode;
+using Act.Framework.EventLogging;
+using Act.Framework.Extensibility;
+using Act.Framework.PublicApi.Security;
+using Act.Framework.PublicApi.People;
+using Act.Framework.Shared.Extensibility;
+using Act.Framework.Shared.Logging;
+using Act.Framework.Shared.SmartImport;
+using Act.Security;
+using Act.Shared.Collections;
+using Act.Shared.Contacts;
+using Act.UI.Contacts.Views;
+#endif
+using System.Windows.Forms;
+#pragma warning disable 0108
+namespace VelviBex 
+{
+public class ContactState
+{
+	 private  bool  isPrimary;
+	 private  bool  isPending;
+	 private  long  id;
+	 private  long  offset;
+	 private  string  displayName;
+	 private  bool  isEnabled;
+	 private  bool  isLoaded;
+	 private  bool  isSaved;
+	 private  long  timestamp;
+	 private  bool  isLocked;
+	 private  bool  isMarked;
+	 private  bool  hasFlagFifteen;
+	 private  bool  hasFlagFour;
+	 private  bool  hasPhoneFlagSix;
+	 private  bool  hasDialFlagTwentySix;
+	 private  bool  hasDialFlagFifteen;
+	 private  bool  isDeleted;
+	 private  bool  isArchived;
+	 private  bool  isShared;
+	 private  bool  hasFlagSix;
+	 private  bool  hasFlagEight;
+	 private  bool  hasFlagTwentySix;
+	 private  bool  hasFlagThirteen;
+	 private  bool  hasFlagThirtyNine;
+	 private  string  remark;
+	 private  bool  isVisible;
+	 private  bool  isHidden;
+	 private  bool  isReadOnly;
+	 private  AppKind  callerApp;
+	 private  long  duration;
+	 private  string  phoneFlagsText;
+	 private  string  contactFlagsText;
+	public ContactState()
+	{
+	}
+	public   bool  IsPrimary
+	{
+		get
+		{
+			{
+				return this.isPrimary;
+			}
+		}
+		set
+		{
+			this.isPrimary = value;
+		}
+	}
+	public   bool IsPending
+	{
+		get
+		{
+			{
+				return this.isPending;
+			}
+		}
+		set
+		{
+			this.isPending = value;
+		}
+	}
+	public   long Id
+	{
+		get
+		{
+			{
+				return this.id;
+			}
+		}
+		set
+		{
+			this.id = value;
+		}
+	}
+	public   long Offset
+	{
+		get
+		{
+			{
+				return this.offset;
+			}
+		}
+		set
+		{
+			this.offset = value;
+		}
+	}
+	public   string DisplayName
+	{
+		get
+		{
+			{
+				return this.displayName;
+			}
+		}
+		set
+		{
+			displayName = value;
+		}
+	}
+	public   bool  IsEnabled
+	{
+		get
+		{
+			{
+				return this.isEnabled;
+			}
+		}
+		set
+		{
+			isEnabled = value;
+		}
+	}
+	public   bool  IsLoaded
+	{
+		get
+		{
+			{
+				return this.isLoaded;
+			}
+		}
+		set
+		{
+			isLoaded = value;
+		}
+	}
+	public   bool  IsSaved
+	{
+		get
+		{
+			{
+				return this.isSaved;
+			}
+		}
+		set
+		{
+			isSaved = value;
+		}
+	}
+	public AppKind SetCallerApp(long nCallerApp)
+	{
+		long csCallerApp = nCallerApp;
+		{
+			if (csCallerApp <= 6 && csCallerApp >= 0)
+			{
+				switch (((int)csCallerApp))
+				{
+					case 0 : 
+					{
+						this.callerApp = AppKind.None;
+						break;
+					}
+
+					case 1 : 
+					{
+						this.callerApp = AppKind.First;
+						break;
+					}
+
+					case 2 : 
+					{
+						this.callerApp = AppKind.Second;
+						break;
+					}
+
+					case 4 : 
+					{
+						this.callerApp = AppKind.Fourth;
+						break;
+					}
+
+					case 3 : 
+					{
+						this.callerApp = AppKind.Third;
+						break;
+					}
+
+					case 6 : 
+					{
+						this.callerApp = AppKind.Sixth;
+						break;
+					}
+
+					case 5 : 
+					{
+						this.callerApp = AppKind.Fifth;
+						break;
+					}
+				}
+			}
+			else
+			{
+				this.callerApp = AppKind.None;
+			}
+		}
+		return this.CallerApp;
+	}
+	public   void  SetCallerApp(AppKind callerapp)
+	{
+		callerApp = callerapp;
+	}
+	public   AppKind CallerApp
+	{
+		get
+		{
+			{
+				return this.callerApp;
+			}
+		}
+	}
+	public   long Duration
+	{
+		get
+		{
+			{
+				return this.duration;
+			}
+		}
+		set
+		{
+			duration = value;
+		}
+	}
+	public   long Timestamp
+	{
+		get
+		{
+			{
+				return this.timestamp;
+			}
+		}
+		set
+		{
+			timestamp = value;
+		}
+	}
+	public   string PhoneFlagsText
+	{
+		get
+		{
+			{
+				return this.phoneFlagsText;
+			}
+		}
+		set
+		{
+			phoneFlagsText = value;
+			UpdatePhoneFlags();
+		}
+	}
+	public   string ContactFlagsText
+	{
+		get
+		{
+			{
+				return this.contactFlagsText;
+			}
+		}
+		set
+		{
+			contactFlagsText = value;
+			UpdateContactFlags();
+		}
+	}
+	public   bool  IsMarked
+	{
+		get
+		{
+			{
+				return this.isMarked;
+			}
+		}
+		set
+		{
+			isMarked = value;
+		}
+	}
+	public   bool  IsLocked
+	{
+		get
+		{
+			{
+				return this.isLocked;
+			}
+		}
+		set
+		{
+			isLocked = value;
+		}
+	}
+	public   bool  IsVisible
+	{
+		get
+		{
+			{
+				return this.isVisible;
+			}
+		}
+		set
+		{
+			isVisible = value;
+		}
+	}
+	public   bool  IsHidden
+	{
+		get
+		{
+			{
+				return this.isHidden;
+			}
+		}
+		set
+		{
+			isHidden = value;
+		}
+	}
+	public   bool  IsReadOnly
+	{
+		get
+		{
+			{
+				return this.isReadOnly;
+			}
+		}
+		set
+		{
+			isReadOnly = value;
+		}
+	}
+	public   bool  IsDeleted
+	{
+		get
+		{
+			{
+				return this.isDeleted;
+			}
+		}
+		set
+		{
+			isDeleted = value;
+		}
+	}
+	public   bool  IsArchived
+	{
+		get
+		{
+			{
+				return this.isArchived;
+			}
+		}
+		set
+		{
+			isArchived = value;
+		}
+	}
+	public   bool  IsShared
+	{
+		get
+		{
+			{
+				return this.isShared;
+			}
+		}
+		set
+		{
+			isShared = value;
+		}
+	}
+	public   bool  HasFlagSix
+	{
+		get
+		{
+			{
+				return this.hasFlagSix;
+			}
+		}
+	}
+	public   bool  HasFlagEight
+	{
+		get
+		{
+			{
+				return this.hasFlagEight;
+			}
+		}
+	}
+	public   bool  HasFlagTwentySix
+	{
+		get
+		{
+			{
+				return this.hasFlagTwentySix;
+			}
+		}
+	}
+	public   bool  HasFlagThirteen
+	{
+		get
+		{
+			{
+				return this.hasFlagThirteen;
+			}
+		}
+	}
+	public   bool  HasFlagFifteen
+	{
+		get
+		{
+			{
+				return this.hasFlagFifteen;
+			}
+		}
+	}
+	public   bool  HasFlagFour
+	{
+		get
+		{
+			{
+				return this.hasFlagFour;
+			}
+		}
+	}
+	public   bool  HasPhoneFlagSix
+	{
+		get
+		{
+			{
+				return this.hasPhoneFlagSix;
+			}
+		}
+	}
+	public   bool  HasFlagThirtyNine
+	{
+		get
+		{
+			{
+				return this.hasFlagThirtyNine;
+			}
+		}
+	}
+	public   bool  HasDialFlagTwentySix
+	{
+		get
+		{
+			{
+				return this.hasDialFlagTwentySix;
+			}
+		}
+	}
+	public   bool  HasDialFlagFifteen
+	{
+		get
+		{
+			{
+				return this.hasDialFlagFifteen;
+			}
+		}
+	}
+	public   string  Remark
+	{
+		get
+		{
+			{
+				return this.remark;
+			}
+		}
+		set
+		{
+			remark = value;
+		}
+	}
+	private  void UpdateContactFlags()
+	{
+		string str = contactFlagsText;
+		string[] parts = str.Split(new char[] { '&' });
+		hasFlagSix = false;
+		hasFlagEight = false;
+		hasFlagTwentySix = false;
+		hasFlagThirteen = false;
+		hasFlagFifteen = false;
+		if (ContainsValue(parts, Convert.ToString(6)))
+		{
+			{
+				hasFlagSix = true;
+			}
+		}
+		if (ContainsValue(parts, Convert.ToString(8)))
+		{
+			{
+				hasFlagEight = true;
+			}
+		}
+		if (ContainsValue(parts, Convert.ToString(26)))
+		{
+			{
+				hasFlagTwentySix = true;
+			}
+		}
+		if (ContainsValue(parts, Convert.ToString(13)))
+		{
+			{
+				hasFlagThirteen = true;
+			}
+		}
+		if (ContainsValue(parts, Convert.ToString(15)))
+		{
+			{
+				hasFlagFifteen = true;
+			}
+		}
+	}
+	private  void UpdatePhoneFlags()
+	{
+		string val = phoneFlagsText;
+		string[] strArray = val.Split(new char[] { '&' });
+		hasFlagFour = false;
+		hasPhoneFlagSix = false;
+		hasFlagThirtyNine = false;
+		hasDialFlagTwentySix = false;
+		hasDialFlagFifteen = false;
+		if (ContainsValue(strArray,Convert.ToString(4)))
+		{
+			{
+				hasFlagFour = true;
+			}
+		}
+		if (ContainsValue(strArray,Convert.ToString(6)))
+		{
+			{
+				hasPhoneFlagSix = true;
+			}
+		}
+		if (ContainsValue(strArray,Convert.ToString(39)))
+		{
+			{
+				hasFlagThirtyNine = true;
+			}
+		}
+		if (ContainsValue(strArray,Convert.ToString(26)))
+		{
+			{
+				hasDialFlagTwentySix = true;
+			}
+		}
+		if (ContainsValue(strArray,Convert.ToString(15)))
+		{
+			{
+				hasDialFlagFifteen = true;
+			}
+		}
+	}
+	private  bool  ContainsValue(string[] items,string value)
+	{
+		for (int i = 0; i < items.Length; i++)
+		{
+			{
+				if (items[i] == value)
+				{
+					{
+						return true;
+					}
+				}
+			}
+		}
+		return false;
+	}
+} // class ContactState 
+} // namespace VelviBex 
+#pragma warning restore 0108
