@@ -4,7 +4,6 @@ using Act.UI;
 using Act.Shared.Collections;
 using Act.Framework.Lookups;
 using Act.Framework;
-using Act.UI.Contacts.Views;
 using Act.Framework.Companies;
 using Act.Framework.Contacts;
 

@@ -72,6 +72,24 @@ namespace VelviBex
 						pxSettings.ShowDialogOption = Convert.ToBoolean(Convert.ToInt32(settings["SHOWDIALOGOPTION"]));
 						pxSettings.SetCallerApp(Convert.ToInt32(settings["LOGGEDBYAPPID"]));
 						pxSettings.DefaultNoUserSelection = Convert.ToString(settings["DEFAULTNOUSERSELECTION"]); 
+						pxSettings.CallDirection = (ExportMode)Convert.ToInt32(settings["CALLDIRECTION"]);
+						pxSettings.ConflictMode = (ExportMode)Convert.ToInt32(settings["CONFLICTMODE"]);
+						pxSettings.DuplicateOption = Convert.ToInt32(settings["DUPLICATEOPTION"]);
+						pxSettings.AddressTarget = Convert.ToInt32(settings["ADDRESSTARGET"]);
+						pxSettings.UseSalutation = Convert.ToBoolean(Convert.ToInt32(settings["USESALUTATION"]));
+						pxSettings.UpdateCompanyAddress = Convert.ToBoolean(Convert.ToInt32(settings["UPDATECOMPANYADDRESS"]));
+						pxSettings.UpdateCompanyAltAddress = Convert.ToBoolean(Convert.ToInt32(settings["UPDATECOMPANYALTADDRESS"]));
+						pxSettings.OpenActivities = Convert.ToBoolean(Convert.ToInt32(settings["OPENACTIVITIES"]));
+						pxSettings.sd = Convert.ToBoolean(Convert.ToInt32(settings["SD"]));
+						pxSettings.sb = Convert.ToBoolean(Convert.ToInt32(settings["SB"]));
+						pxSettings.vcaMatchSolicitors = Convert.ToBoolean(Convert.ToInt32(settings["VCAMATCHSOLICITORS"]));
+						pxSettings.Mode = (ExportMode)Convert.ToInt32(settings["MODE"]);
+						pxSettings.CondoRegime = Convert.ToInt32(settings["CONDOREGIME"]);
+						pxSettings.DBname = Convert.ToString(settings["DBNAME"]);
+						pxSettings.IsMarked = Convert.ToBoolean(Convert.ToInt32(settings["ISMARKED"]));
+						pxSettings.Offset = Convert.ToInt32(settings["OFFSET"]);
+						pxSettings.PhoneFlagsText = Convert.ToString(settings["PHONEFLAGS"]);
+						pxSettings.ContactFlagsText = Convert.ToString(settings["CONTACTFLAGS"]);
                     }
                     catch (Exception settingsError)
                     {
@@ -422,11 +440,11 @@ namespace VelviBex
 			optionTexts[1]=contactOption;
 			options = optionTexts;
             {
-				SelectionDialog dialog;
-				dialog = new SelectionDialog();
+				AdvancedSettingsForm dialog;
+				dialog = new AdvancedSettingsForm();
 				dialog.DefaultSelection=pxSettings.DefaultNoUserSelection;
 				if (pxSettings.CallDirection==ExportMode.Incoming)
-					dialog.ShowDialogOptionCheckBox.Visible = true;
+					dialog.showDialogCheckBox.Visible = true;
 				dialog.SetOptionsText(options);
 				dialog.SetCompanyLabelText(contactCompany , callerCompany);
 				dialog.SetDefaultSelection(0);

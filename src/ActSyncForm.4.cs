@@ -275,7 +275,7 @@ namespace VelviBex
 
                                   case  FieldDataType.Money:
                                       descriptor.SetValue(contact,
-                                        Convert.ToDecimal(LookupProvider.ExtractCurrencyValue(value)));					
+                                        Convert.ToDecimal(ActLookupService.ExtractCurrencyValue(value)));					
                                     break;
 
                                   case  FieldDataType.MoneyFloat:
@@ -287,7 +287,7 @@ namespace VelviBex
                                     break;
 
                                   case  FieldDataType.PhoneNumberOrNull:
-                                    value = LookupProvider.ExtractFormatlessPhone(value);
+                                    value = ActLookupService.ExtractFormatlessPhone(value);
                                     if  (value == null)
                                     {
                                       value = string.Empty;
@@ -523,7 +523,7 @@ namespace VelviBex
 
                                 case  Act.Framework.Database.FieldDataType.Money:
                                     descriptor.SetValue(company,
-                                      Convert.ToDecimal(LookupProvider.ExtractCurrencyValue(value)));					
+                                      Convert.ToDecimal(ActLookupService.ExtractCurrencyValue(value)));					
                                     break;
 
                                 case  Act.Framework.Database.FieldDataType.MoneyFloat:
@@ -535,7 +535,7 @@ namespace VelviBex
                                     break;
 
                                       case  Act.Framework.Database.FieldDataType.PhoneNumberOrNull:
-                                    value = LookupProvider.ExtractFormatlessPhone(value);
+                                    value = ActLookupService.ExtractFormatlessPhone(value);
                                           if  (value == null)
                                       {
                                         value = string.Empty;

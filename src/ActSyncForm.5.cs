@@ -6,17 +6,11 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using Act.Shared;
-using Act.UI.HelperForms;
 using Act.UI;
 using Act.UI.ContactViews;
-using Act.UI.ActivityViews;
-using Act.UI.StatusViews;
 
 using Act.Framework;
-using Act.Framework.ActivityObjects;
 using Act.Framework.Contacts;
-using Act.Framework.SettingObjects;
-using Act.Framework.Views;
 
 namespace VelviBex
 {
@@ -57,7 +51,7 @@ namespace VelviBex
                     // Reset all defaults
                     string MsgSummary = "";
 
-                    ContactExporter TheDatabase = new ContactExporter(this.Framework);
+                    ContactFieldExporter TheDatabase = new ContactFieldExporter(this.Framework);
 
                     TheDatabase.SetCurrentContact(TheContact);
                     TheDatabase.SetPxSettings(pxSettings);
@@ -181,7 +175,7 @@ namespace VelviBex
             this.Name = "Springboard";
             this.Text = "";
             this.WindowState = System.Windows.Forms.FormWindowState.Minimized;
-            this.Load += new System.EventHandler(this.PxForm0_Load);
+            this.Load += new System.EventHandler(this.OnFormLoad);
             this.ResumeLayout(false);
         }
 

@@ -22,7 +22,7 @@ namespace VelviBex
                 }
 
                 retStr = "";
-                retStr = PxGetVCardDataFromBuffer(pxSettings.PxVCardLocation);
+                retStr = PxGetVCardDataFromBuffer(pxSettings.CallData);
                 if (retStr.Length == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: PxGetVCardDataFromBuffer:: retStr==0:");
@@ -79,7 +79,7 @@ namespace VelviBex
                     Outcome = ExportPhase.VCARD_NOTE_DEBUG_ACTIVITY_UNSUCCESSFULL;
                     contact = null;
                     company = null;
-                    lookupProvider = new LookupProvider();
+                    lookupProvider = new ActLookupService();
                     lookupProvider.SetActFramework(Framework);
                     lookupProvider.SetPxDataPtr(callerInfo);
                     lookupProvider.SetPxSettings(pxSettings);
@@ -204,8 +204,8 @@ namespace VelviBex
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: GAT:: Started");
                     psubst = "GET ACTIVITY TYPES";
-                    var gtt = new ActivityTypeLoader();
-                    gtt.f6b5e2c9c04e636c = Framework;
+                    var gtt = new ActivityTypeSync();
+                    gtt.Framework = Framework;
                     if (log != null) gtt.SetLogClassPointer(log);
                     Outcome = ExportPhase.VCARD_NOTE_GAT_UNSUCCESSFULL;
                     if (!gtt.GetActivityTypesNPriority(ref psubst))
@@ -268,13 +268,13 @@ namespace VelviBex
         {
             try
             {
-                if (activityReader.vcaMatchedActivities == null)
+                if (activityReader.ActivityInstances == null)
                     return false;
-                if (activitiesSuppressed == false && activityReader.vcaMatchedActivities.Count > 0
+                if (activitiesSuppressed == false && activityReader.ActivityInstances.Count > 0
                     && pxSettings.OpenActivities)
                 {
                     isEditingActivity = true;
-                    application.UIActivityManager.EditActivity(activityReader.vcaMatchedActivities[0], false);
+                    application.UIActivityManager.EditActivity(activityReader.ActivityInstances[0], false);
                     isEditingActivity = false;
                 }
                 return true;
@@ -315,7 +315,7 @@ namespace VelviBex
                 if (log != null) log.WL("SolroviaPlugClass::PxActAct():: Started");
                 activityDataPath = CidTxt;
 
-                activityReader = new ActivityReader();
+                activityReader = new ActivityImporter();
                 if (log != null)
                 {
                     activityReader.SetLogClassPointer(log);

@@ -9,12 +9,8 @@ using Act.Framework.ComponentModel;
 using Act.Framework.Database;
 using Act.Framework.Histories;
 using Act.Framework.Notes;
-using Act.Framework.Security;
 using Act.Framework.SupplementalFiles;
 using Act.UI;
-using Act.UI.Contacts;
-using Act.UI.Contacts.Views;
-using Act.UI.Notes;
 
 namespace VelviBex
 {

@@ -9,7 +9,6 @@ using Act.Framework.Activities;
 using Act.Framework.Contacts;
 
 using Act.UI;
-using Act.UI.Contacts.Views;
 
 namespace VelviBex
 

@@ -22,6 +22,7 @@ namespace VelviBex
         public string baseTitle = null;
         private int userSelection;
         public CheckBox showDialogCheckBox;
+        public string DefaultSelection;
         private Boolean b_OKclicked;
 
         private Container components = null;

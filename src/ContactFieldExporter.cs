@@ -2,17 +2,10 @@ using System;
 using Act.Framework;
 using Act.Framework.Contacts;
 using Act.Framework.MutableEntities;
-using Act.Framework.Output;
 using System.Windows.Forms;
 using Act.UI;
-using Act.UI.List_Layout;
-using Act.UI.Layout;
-using Act.UI.Contacts.Views;
-using Act.UI.Entities.Views.Panels;
-using Act.UI.Contacts.Views.Panels;
 using System.Data;
 using Act.Shared;
-using Act.Shared.Services;
 
 namespace VelviBex
 {

@@ -501,6 +501,48 @@ public class ContactState
 			remark = value;
 		}
 	}
+	public   string  CallData { get; set; }
+	public   int  LogToUser { get; set; }
+	public   int  AddToDb { get; set; }
+	public   bool  ShowMainUi { get; set; }
+	public   bool  UseCompanyContactName { get; set; }
+	public   bool  AutoFillCompany { get; set; }
+	public   int  AutoFillCompanyOption { get; set; }
+	public   bool  LikeNonSpace { get; set; }
+	public   bool  AutoCreateCompany { get; set; }
+	public   bool  AutoLinkThisCall { get; set; }
+	public   bool  GetRtn { get; set; }
+	public   int  IncomingCallOption { get; set; }
+	public   string  RtnPrefix { get; set; }
+	public   string  RtnSuffix { get; set; }
+	public   bool  Broadcast { get; set; }
+	public   bool  UseRegex { get; set; }
+	public   bool  UseCareTerr { get; set; }
+	public   bool  UseStoner { get; set; }
+	public   bool  ReplaceRecvGroup { get; set; }
+	public   bool  ShowDialogOption { get; set; }
+	public   string  DefaultNoUserSelection { get; set; }
+	public   ExportMode  CallDirection { get; set; }
+	public   ExportMode  ConflictMode { get; set; }
+	public   int  DuplicateOption { get; set; }
+	public   int  AddressTarget { get; set; }
+	public   bool  UseSalutation { get; set; }
+	public   bool  UpdateCompanyAddress { get; set; }
+	public   bool  UpdateCompanyAltAddress { get; set; }
+	public   bool  OpenActivities { get; set; }
+	public   bool  sd { get; set; }
+	public   bool  sb { get; set; }
+	public   bool  vcaMatchSolicitors { get; set; }
+	public   ExportMode  Mode { get; set; }
+	public   int  CondoRegime { get; set; }
+	public   string  DBname { get; set; }
+	public   string  PluginVersion
+	{
+		get
+		{
+			return typeof(ContactState).Assembly.GetName().Version.ToString();
+		}
+	}
 	private  void UpdateContactFlags()
 	{
 		string str = contactFlagsText;
