@@ -112,7 +112,7 @@ namespace VelviBex
                     id = origStr.LastIndexOf(FieldSeparator);
                     if (id > 0)
                     {
-                        origActiveStr = origStr.Substring(id + 2);
+                        origActiveStr = origStr.Substring(id + FieldSeparator.Length);
                         if (origActiveStr.CompareTo(name) == 0)
                         {
                             strID = origStr + StateSeparator + Convert.ToString(x);
@@ -132,12 +132,12 @@ namespace VelviBex
                     System.Convert.ToInt32(origStr.Substring(0, id));
                     strID = origStr.Substring(0, id);
                     strID += FieldSeparator;
-                    origStr = origStr.Substring(id + 2);
+                    origStr = origStr.Substring(id + FieldSeparator.Length);
 
                     id = origStr.IndexOf(FieldSeparator);
                     if (id > 0) // hmm, updating an r5 string, risky business for updated
                     {
-                        origStr = origStr.Substring(id + 2); //wipe it out
+                        origStr = origStr.Substring(id + FieldSeparator.Length); //wipe it out
                     }
                     id = origStr.IndexOf(StateSeparator);
                     if (id > 0)

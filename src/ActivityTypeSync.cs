@@ -98,7 +98,7 @@ namespace VelviBex
 
             if (bIsUpdate == true)
             {
-                iMax = System.Convert.ToInt32(TSetReg.Read("MaxnKey"));
+                iMax = System.Convert.ToInt32(TSetReg.Read("ACTYnum"));
                 iActyID = ActyType.ActivityTypeId;
                 if (ActyType.IsActive == true)
                 {
@@ -148,7 +148,7 @@ namespace VelviBex
                                 iPrevActInd = bufferstring.IndexOf(ValueSeparator);
                                 if (iPrevActInd > 0)
                                 {
-                                    bufferstring = bufferstring.Substring(0, iPrevActInd + 3);
+                                    bufferstring = bufferstring.Substring(0, iPrevActInd + ValueSeparator.Length);
                                     bufferstring += System.Convert.ToInt32(iActProgressID);
                                     smallString = bufferstring;
                                 }
@@ -277,7 +277,7 @@ namespace VelviBex
                               iTmpInd = bufferstring.IndexOf(ValueSeparator);
                               if (iTmpInd > 0)
                               {
-                                  bufferstring = bufferstring.Substring(0, iTmpInd + 3);
+                                  bufferstring = bufferstring.Substring(0, iTmpInd + ValueSeparator.Length);
                                   middleString = bufferstring;
                                   encodeString = middleString;
                               }
