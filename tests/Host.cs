@@ -4,6 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Act.Framework;
+using Act.Framework.Companies;
+using Act.Framework.Contacts;
+using Act.Framework.Lookups;
+using Act.Framework.MutableEntities;
 using Act.UI;
 using Xunit;
 
@@ -29,7 +33,7 @@ namespace VelviBex.Tests
             Type type = typeof(SolroviaPlugClass).Assembly.GetTypes().Single(t => typeof(IPlugin).IsAssignableFrom(t));
             plugin = (IPlugin)Activator.CreateInstance(type);
             plugin.OnLoad(App);
-            Form = (ActSyncForm)Application.OpenForms["Springboard"];
+            Form = Application.OpenForms.OfType<ActSyncForm>().Last(); // a closed form with a dialog of its own can stay listed
         }
 
         public ActFramework Fw { get { return App.ActFramework; } }
@@ -56,7 +60,7 @@ namespace VelviBex.Tests
         // A buffer with the command in field 0 and the given fields ("index=value").
         public static string Buffer(string command, params string[] fields)
         {
-            string[] values = new string[140];
+            string[] values = new string[160];
             for (int i = 0; i < values.Length; i++) values[i] = "";
             values[0] = command;
             foreach (string field in fields)
@@ -110,6 +114,43 @@ namespace VelviBex.Tests
             Control control = form.Controls.Find(name, true)[0];
             if (control is RadioButton) ((RadioButton)control).Checked = true;
             else ((Button)control).PerformClick();
+        }
+
+        public List<Contact> Contacts()
+        {
+            CriteriaColumn column = Fw.Lookups.GetCriteriaColumn("Contact", Contact.ColumnNames.FullName, true);
+            return Fw.Lookups.LookupContactsReplace(new[] { new Criteria { CriteriaColumn = column, Operator = OperatorEnum.BeginsWith, Value = "" } },
+                true, true).GetContacts(null).ToList();
+        }
+
+        public List<Company> Companies()
+        {
+            CriteriaColumn column = Fw.Lookups.GetCriteriaColumn("Company", Company.ColumnNames.CompanyName, true);
+            return Fw.Lookups.LookupCompaniesReplace(new[] { new Criteria { CriteriaColumn = column, Operator = OperatorEnum.BeginsWith, Value = "" } })
+                .GetCompanies(null).ToList();
+        }
+
+        public Contact AddContact(string name, string company)
+        {
+            Contact contact = Fw.Contacts.CreateContact();
+            contact.FullName = name;
+            contact.Company = company;
+            contact.Update();
+            return contact;
+        }
+
+        public Company AddCompany(string name)
+        {
+            Company company = Fw.Companies.CreateCompany();
+            company.Name = name;
+            company.Update();
+            return company;
+        }
+
+        // A field the plug-in names by the opaque key of that id.
+        public static object Field(MutableEntity entity, int id)
+        {
+            return entity.Fields[StringLookup.GetString("", id), true];
         }
 
         public string Print()

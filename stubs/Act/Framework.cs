@@ -27,7 +27,7 @@ namespace Act.Framework
             Histories = new HistoryManager(this);
             Activities = new ActivityManager(this);
             SupplementalFileManager = new SupplementalFileManager();
-            PhoneManager = new PhoneManager();
+            PhoneManager = new PhoneManager(this);
             Preferences = new Preferences();
         }
 

@@ -77,11 +77,19 @@ namespace Act.Framework.Phones
             new Mask(countries[2], "#### ### ####", false), new Mask(countries[3], "## ## ## ## ##", false),
         };
 
+        private readonly ActFramework framework;
+
+        internal PhoneManager(ActFramework framework)
+        {
+            this.framework = framework;
+        }
+
         internal Mask DefaultMask { get; private set; }
 
+        // The phone field of that name, stored under the same column as the contact field.
         public PhoneNumberFieldDescriptor GetPhoneNumberFieldDescriptor(string fieldName)
         {
-            return new PhoneNumberFieldDescriptor(fieldName);
+            return new PhoneNumberFieldDescriptor(framework.Contacts.GetContactFieldDescriptor(fieldName, true).Name);
         }
 
         public Country[] GetAllCountries()
