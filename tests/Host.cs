@@ -94,13 +94,13 @@ namespace VelviBex.Tests
             return string.Join(";", map.Select(kv => kv.Key + "=" + kv.Value));
         }
 
-        // Answers the next dialog of that form name: looks at it, then clicks its button.
+        // Answers the next dialog of that form or type name: looks at it, then clicks its button.
         public void Answer(string formName, Action<Form> answer)
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == formName && f.Visible);
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f.Name == formName || f.GetType().Name == formName) && f.Visible);
                 if (dialog == null) return;
                 timer.Stop();
                 answer(dialog);
