@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using Act.Shared;
 using Act.UI;
 using Act.UI.ContactViews;
 

@@ -5,7 +5,6 @@ using Act.Framework;
 using Act.Framework.Contacts;
 using Act.Framework.Companies;
 using Act.Framework.Notes;
-using Act.Shared;
 
 namespace VelviBex
 {

@@ -5,7 +5,6 @@ using Act.Framework.MutableEntities;
 using System.Windows.Forms;
 using Act.UI;
 using System.Data;
-using Act.Shared;
 
 namespace VelviBex
 {
