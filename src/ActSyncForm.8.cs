@@ -50,12 +50,9 @@ namespace VelviBex
         {
             if (log != null)
                 log.WL("PxAddNewContactOnly: " + callerName);
-            contact = null;
             CreateNewContact();
-            if (contact == null)
-                return false;
             AddContactToGroup();
-            return true;
+            return contact != null;
         }
 
         private bool PxActMissedCallAct(string noteText)
