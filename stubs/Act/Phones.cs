@@ -40,12 +40,10 @@ namespace Act.Framework.Phones
         public PhoneNumber(string number, string displayText, Mask mask, int countryCode)
         {
             Number = number;
-            Mask = mask;
             CountryCode = countryCode;
         }
 
         public string Number { get; private set; }
-        public Mask Mask { get; private set; }
         public int CountryCode { get; private set; }
 
         public override string ToString()

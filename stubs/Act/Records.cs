@@ -81,16 +81,14 @@ namespace Act.Framework.Notes
     {
         private readonly ActFramework framework;
 
-        internal Note(ActFramework framework, string text, DateTime date, Contact contact)
+        internal Note(ActFramework framework, string text, Contact contact)
         {
             this.framework = framework;
             Text = text;
-            Date = date;
             Contact = contact;
         }
 
         internal string Text { get; private set; }
-        internal DateTime Date { get; private set; }
         internal Contact Contact { get; private set; }
 
         public void Update()
@@ -111,7 +109,7 @@ namespace Act.Framework.Notes
 
         public Note CreateNote(NoteType type, string text, DateTime date, bool isPrivate, Contact contact)
         {
-            return new Note(framework, text, date, contact);
+            return new Note(framework, text, contact);
         }
     }
 }
@@ -122,13 +120,11 @@ namespace Act.Framework.SupplementalFiles
 
     public class Attachment
     {
-        internal Attachment(string filePath, string displayName)
+        internal Attachment(string displayName)
         {
-            FilePath = filePath;
             DisplayName = displayName;
         }
 
-        internal string FilePath { get; private set; }
         internal string DisplayName { get; private set; }
     }
 
@@ -138,7 +134,7 @@ namespace Act.Framework.SupplementalFiles
 
         public Attachment CreateAttachment(AttachmentMate mate, string filePath, string displayName, bool copyFile)
         {
-            Attachment attachment = new Attachment(filePath, displayName);
+            Attachment attachment = new Attachment(displayName);
             stored.Add(attachment);
             return attachment;
         }
@@ -168,13 +164,12 @@ namespace Act.Framework.Histories
     {
         private readonly ActFramework framework;
 
-        internal History(ActFramework framework, ContactList contacts, HistoryType type, DateTime start,
+        internal History(ActFramework framework, ContactList contacts, HistoryType type,
             string regarding, string details, Attachment attachment)
         {
             this.framework = framework;
             Contacts = contacts;
             Type = type;
-            Start = start;
             Regarding = regarding;
             Details = details;
             Attachment = attachment;
@@ -182,7 +177,6 @@ namespace Act.Framework.Histories
 
         internal ContactList Contacts { get; private set; }
         internal HistoryType Type { get; private set; }
-        internal DateTime Start { get; private set; }
         internal string Regarding { get; private set; }
         internal string Details { get; private set; }
         internal Attachment Attachment { get; private set; }
@@ -212,14 +206,14 @@ namespace Act.Framework.Histories
         public History CreateHistory(Contact contact, Guid activityId, HistoryType type, bool isPrivate,
             DateTime start, DateTime end, string regarding, string details)
         {
-            return new History(framework, new ContactList { contact }, type, start, regarding, details, null);
+            return new History(framework, new ContactList { contact }, type, regarding, details, null);
         }
 
         // A history made for a contact list is stored at once.
         public History CreateHistory(ContactList contacts, Guid activityId, HistoryType type, bool isPrivate,
             DateTime start, DateTime end, string regarding, string details, Attachment attachment)
         {
-            History history = new History(framework, contacts, type, start, regarding, details, attachment);
+            History history = new History(framework, contacts, type, regarding, details, attachment);
             history.Update();
             return history;
         }
