@@ -177,7 +177,7 @@ namespace VelviBex
                 userSelection = 0;
 
             b_OKclicked = true;
-            Hide();
+            Close();
         }
 
         public int GetUserSelection()

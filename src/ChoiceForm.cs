@@ -423,14 +423,14 @@ namespace VelviBex
 				userSelection = 4;
 			}
 		
-			this.Hide();
+			this.Close();
 		}
 
 		private void cancelButton_Click(object sender, System.EventArgs e)
 		{
 			// cancel abort button
 			userSelection = -1;
-			this.Hide();
+			this.Close();
 		}
 	}
 }

@@ -205,5 +205,20 @@ namespace VelviBex.Tests
                 Assert.Equal(answer == Use ? "Jane Doe" : "Bob Roe", first.FullName);
             }
         }
+
+        [Fact]
+        public void AfterThePickerIsAnsweredTheFormTakesTheNextRequest()
+        {
+            using (var host = new Host())
+            {
+                host.AddContact("Bob Roe", "Acme Ltd");
+                host.AddContact("Ann Poe", "Acme Ltd");
+                host.Answer(Pick, dialog => Host.Click(dialog, "Pl"));
+                host.Send(Usa(), Settings("INCOMINGCALLOPTION=4"));
+
+                host.Send("UIA|x");
+                Assert.Equal(ExportPhase.VCARD_NOTE_UPDATE_STATUS_BETA_AVAILABLE, host.Form.Outcome);
+            }
+        }
     }
 }
