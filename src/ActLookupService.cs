@@ -544,13 +544,14 @@ namespace VelviBex
             string retval = string.Empty;
             string allSeps = " ()!`'*-/\":\"+.\\;_",
                    chDigit;
-            /* If we have a zip of the form xx-xxxxx-xxxx or xxxxx then dont screw around with it! */
+            /* A zip with separators loses them and keeps its first five characters, as a plain one keeps five digits */
             if (FullZip != null)
             {
                 if (FullZip.IndexOfAny(allSeps.ToCharArray()) > -1)
                 {
                     Zip4 = string.Empty;
-                    return FullZip.Trim().Replace("-", "").Replace(" ", "").Replace("+", "");
+                    FullZip = FullZip.Trim().Replace("-", "").Replace(" ", "").Replace("+", "");
+                    return FullZip.Length > 5 ? FullZip.Substring(0, 5) : FullZip;
                 }
                 else
                 {

@@ -439,9 +439,8 @@ namespace VelviBex
 			optionTexts[0]=callerOption;
 			optionTexts[1]=contactOption;
 			options = optionTexts;
+            using (AdvancedSettingsForm dialog = new AdvancedSettingsForm())
             {
-				AdvancedSettingsForm dialog;
-				dialog = new AdvancedSettingsForm();
 				dialog.DefaultSelection=pxSettings.DefaultNoUserSelection;
 				if (pxSettings.CallDirection==ExportMode.Incoming)
 					dialog.showDialogCheckBox.Visible = true;

@@ -181,7 +181,7 @@ namespace VelviBex
                         default:
                             if (null != log)
                                 log.WL("0x010000-user skipped.");
-                            return 1;
+                            return -1;
                     }
 
 
@@ -208,21 +208,25 @@ namespace VelviBex
         }
         private int ShowPickerWithPrompt(int contactsFound)
         {
-            ContactPickerDialog ContactSelect = new ContactPickerDialog();
-            ContactSelect._conflictOption = pxSettings.DuplicateOption;
-            ContactSelect._contactFound = contactsFound;
-            ContactSelect._canIgnore = true;
-            ContactSelect.ShowDialog();
-            return ContactSelect._conflictResult;
+            using (ContactPickerDialog ContactSelect = new ContactPickerDialog())
+            {
+                ContactSelect._conflictOption = pxSettings.DuplicateOption;
+                ContactSelect._contactFound = contactsFound;
+                ContactSelect._canIgnore = true;
+                ContactSelect.ShowDialog();
+                return ContactSelect._conflictResult;
+            }
         }
         private int ShowPicker(int contactsFound)
         {
-            ContactPickerDialog ContactSelect = new ContactPickerDialog();
-            ContactSelect._conflictOption = pxSettings.DuplicateOption;
-            ContactSelect._contactFound = contactsFound;
-            ContactSelect._canIgnore = false;
-            ContactSelect.ShowDialog();
-            return ContactSelect._conflictResult;
+            using (ContactPickerDialog ContactSelect = new ContactPickerDialog())
+            {
+                ContactSelect._conflictOption = pxSettings.DuplicateOption;
+                ContactSelect._contactFound = contactsFound;
+                ContactSelect._canIgnore = false;
+                ContactSelect.ShowDialog();
+                return ContactSelect._conflictResult;
+            }
         }
         private void FillContactFromData(Act.Framework.Contacts.Contact contactRecordRequired)
         {

@@ -330,7 +330,11 @@ namespace VelviBex
                     }
                     else if (log != null) log.WL("SolroviaPlugClass::PxActAct():: No activities found");
                 }
-                else if (log != null) log.WL("SolroviaPlugClass::PxActAct():: Read UserField Failed");
+                else
+                {
+                    if (log != null) log.WL("SolroviaPlugClass::PxActAct():: Read UserField Failed");
+                    return false;
+                }
                 return true;
 
             }

@@ -499,7 +499,7 @@ namespace VelviBex
 
 			try
 			{
-				while (reader.PeekChar() != -1)
+				while (reader.BaseStream.Position < reader.BaseStream.Length)
 				{
 					value = reader.ReadByte();
 					text += Convert.ToChar(value).ToString();

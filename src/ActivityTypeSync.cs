@@ -285,11 +285,11 @@ namespace VelviBex
 
                           if (iActProgressID == 1)
                           {
-                              encodeString += System.Convert.ToInt32(0);
+                              encodeString += System.Convert.ToInt32(1);
                           }
                           else
                           {
-                              encodeString += System.Convert.ToInt32(1);
+                              encodeString += System.Convert.ToInt32(0);
                           }
 
                           // write
@@ -304,7 +304,7 @@ namespace VelviBex
           sRegistry = "ACTYDATAKEY";
           sRegistry += iMax.ToString();
 
-          string pmswString = System.Convert.ToString(iActyID) + FieldSeparator + kString + ValueSeparator + System.Convert.ToString(1);
+          string pmswString = System.Convert.ToString(iActyID) + FieldSeparator + kString + ValueSeparator + System.Convert.ToString(iActProgressID);
 
           // write
           TSetReg.Write(sRegistry, pmswString);

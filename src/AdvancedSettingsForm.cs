@@ -165,7 +165,10 @@ namespace VelviBex
 
         public void SetDefaultSelection(int deflt)
         {
-            this.rbExisting.Checked = true;
+            if (deflt == 1)
+                this.rbIncoming.Checked = true;
+            else
+                this.rbExisting.Checked = true;
             blShowDialog = true;
         }
 

@@ -162,7 +162,7 @@ namespace VelviBex
                 //1. Full Company Name
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[0], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 
@@ -174,7 +174,7 @@ namespace VelviBex
                 //2. DBA
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[1], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string  strRetVal = tempobj.ToString();
 
@@ -184,7 +184,7 @@ namespace VelviBex
                 //3. ACT ID
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[2], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
                     
@@ -196,7 +196,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[11], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
                     
@@ -208,7 +208,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[3], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 
@@ -220,7 +220,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[4], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 
@@ -232,7 +232,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[5], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 
@@ -244,7 +244,7 @@ namespace VelviBex
                  
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[6], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 
@@ -255,7 +255,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[7], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 
@@ -267,7 +267,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[8], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
                     
@@ -279,7 +279,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[9], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 
@@ -291,7 +291,7 @@ namespace VelviBex
 
                 FieldDesc = m_pActFramework.Companies.GetCompanyFieldDescriptor(FldArr[10], true);
                 tempobj = FieldDesc.GetValue(m_pCompany);
-                if (tempobj.ToString().Length != 0)
+                if (tempobj != null && tempobj.ToString().Length != 0)
                 {
                     string strRetVal = tempobj.ToString();
 

@@ -61,6 +61,10 @@ public class ContactRecord
 	public  void  ReallocDataArr()
 	{
 		this.values = new string[627 + 1];
+		for (int i = 0; i < this.values.Length; i++)
+		{
+			this.values[i] = "";
+		}
 	}
 	public  int  SetDataArr(string rawdata, params char[] szSep)
 	{
@@ -822,10 +826,10 @@ public class ContactRecord
 	}
 	public  bool  SetContactAltPhone(string newdata)
 	{
-		if (this.values.Length > 27)
+		if (this.values.Length > 29)
 		{
 			{
-				this.values[27] = newdata;
+				this.values[29] = newdata;
 				return true;
 			}
 		}
@@ -888,10 +892,10 @@ public class ContactRecord
 	}
 	public  bool  SetContactFax(string newdata)
 	{
-		if (this.values.Length > 111)
+		if (this.values.Length > 31)
 		{
 			{
-				this.values[111] = newdata;
+				this.values[31] = newdata;
 				return true;
 			}
 		}

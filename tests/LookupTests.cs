@@ -118,7 +118,7 @@ namespace VelviBex.Tests
             string zip4 = "x";
             Assert.Equal("62701", ActLookupService.ExtractZip("627011234", ref zip4));
             Assert.Equal("1234", zip4);
-            Assert.Equal("627011234", ActLookupService.ExtractZip(" 62701-1234 ", ref zip4));
+            Assert.Equal("62701", ActLookupService.ExtractZip(" 62701-1234 ", ref zip4));
             Assert.Equal("", zip4);
             Assert.Equal("", ActLookupService.ExtractZip(null, ref zip4));
         }

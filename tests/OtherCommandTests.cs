@@ -56,6 +56,13 @@ namespace VelviBex.Tests
                 Assert.Equal(ExportPhase.VCARD_NOTE_DEBUG_FAMILYTREE_NOT_INSTALLED, host.Form.Outcome);
                 Assert.Contains("1 Main St" + StringLookup.GetString("", 505969008), exported);
                 Assert.Contains("Springfield" + StringLookup.GetString("", 505969008), exported);
+
+                host.Send(Host.Buffer("USA", Host.Caller.Concat(new[] { "29=555-2929", "31=555-3131" }).ToArray()), Settings("ADDRESSTARGET=1"));
+                host.Send("ERR|x", Settings("SB=1"));
+                var back = new ContactRecord();
+                back.SetDataArr(host.Send("UFL|x").Replace(StringLookup.GetString("", 505969008), "|").Replace(StringLookup.GetString("", 1900461147), "|"), '|');
+                Assert.Equal("555-2929", back.GetContactAltPhone());
+                Assert.Equal("555-3131", back.GetContactFax());
             }
         }
 
@@ -187,7 +194,8 @@ namespace VelviBex.Tests
                     + " COMPState:vF7&vF8& COMPCountry:vF9& COMPPhone:vF10&", details);
 
                 company.Fields["F5", true] = null;
-                Assert.False(exporter.GetCompanyDetails(names, ref details, company));
+                Assert.True(exporter.GetCompanyDetails(names, ref details, company));
+                Assert.EndsWith("COMPAd1: vF4& COMPCity:vF6& COMPState:vF7&vF8& COMPCountry:vF9& COMPPhone:vF10&", details);
             }
         }
     }
@@ -238,7 +246,9 @@ namespace VelviBex.Tests
                 Assert.Equal("3앐#Task앐#Chore㎉0", Store.Read("ACTYDATAKEY2"));
 
                 sync.CustomActivityAdded(new ActivityType(1, "Call", true));
-                Assert.Equal("1앐#Call㎉0", Store.Read("ACTYDATAKEY0"));
+                Assert.Equal("1앐#Call㎉1", Store.Read("ACTYDATAKEY0"));
+                sync.CustomActivityAdded(new ActivityType(8, "Visit", false));
+                Assert.Equal("8앐#Visit㎉0", Store.Read("ACTYDATAKEY5"));
             }
         }
 

@@ -106,6 +106,7 @@ namespace VelviBex.Tests
         public void ContactRecordGettersReadTheirIndexOrNothing()
         {
             var record = new ContactRecord();
+            Assert.Equal("", record.GetBizCountry());
             record.SetDataArr(Host.Buffer("USA", "1=Jane", "2=Doe", "16=USA", "26=555-1", "31=555-2", "130=u130"), '|');
             Assert.Equal("Jane" + StringLookup.GetString("", 619383029) + "Doe", record.GetContact());
             Assert.Equal("usa", record.GetBizCountry());

@@ -158,6 +158,7 @@ namespace VelviBex.Tests
 
                 string held = host.Print();
                 Assert.Contains("Jane Doe: Phone Call", held);
+                Assert.Contains("Address:\t1 Main St", held);
                 Assert.Contains("Jane Doe: Called about the invoice", held);
                 Assert.Contains(@"C:\docs\quote.pdf | attachment quote.pdf", held);
                 Assert.Contains("VIP: Jane Doe", held);
