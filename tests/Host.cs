@@ -40,8 +40,6 @@ namespace VelviBex.Tests
 
         public string Label2 { get { return Form.Controls.Find("label2", true)[0].Text; } }
 
-        public string MsgBox { get { return Form.Controls.Find("MsgBox", true)[0].Text; } }
-
         public string Path(string name) { return System.IO.Path.Combine(Dir, name); }
 
         public string Send(string buffer, string settings = null)
