@@ -276,7 +276,7 @@ namespace VelviBex
             try
             {
                 companyRecord.Name = callerInfo.GetCompany();
-                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fldBizPhone = Framework.GetFieldDescriptor(ns.MultilineAutomationID, true);
+                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fldBizPhone = Framework.GetFieldDescriptor(FieldNames.MultilineAutomationID, true);
                 fldBizPhone.SetValue(companyRecord, callerInfo.GetCompany());
                 FillCompanyDetails(companyRecord);
                 if (pxSettings.UpdateCompanyAddress)
@@ -294,7 +294,7 @@ namespace VelviBex
         {
             try
             {
-                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fldBizPhone = Framework.GetFieldDescriptor(ns.MultilineAutomationID, true);
+                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fldBizPhone = Framework.GetFieldDescriptor(FieldNames.MultilineAutomationID, true);
                 fldBizPhone.SetValue(companyRecordRequired, callerInfo.GetCompany());
                 FillCompanyDetails(companyRecordRequired);
                 companyRecordRequired.Update();
@@ -340,8 +340,8 @@ namespace VelviBex
         private void SetContactDivisionAndTitle(Act.Framework.Contacts.Contact contactRecordFoundInAf)
         {
 
-            SetContactField(contactRecordFoundInAf, ns.DivisionAutomationID, callerInfo.GetDivision(), false);
-            SetContactField(contactRecordFoundInAf, ns.JobTitleAutomationID, callerInfo.GetJobTitle(), false);
+            SetContactField(contactRecordFoundInAf, FieldNames.DivisionAutomationID, callerInfo.GetDivision(), false);
+            SetContactField(contactRecordFoundInAf, FieldNames.JobTitleAutomationID, callerInfo.GetJobTitle(), false);
 
         }
         private void FillCompanyDetails(Act.Framework.Companies.Company contactRecordCompany)

@@ -29,8 +29,8 @@ namespace VelviBex.Tests
                 Contact contact = host.Contacts().Single();
                 Assert.Equal("Dr. Jane Doe", contact.FullName);
                 Assert.Equal("Acme Ltd", contact.Company);
-                Assert.Equal("CEO", contact.Fields[ns.JobTitleAutomationID, true]);
-                Assert.Equal("Sales", contact.Fields[ns.DivisionAutomationID, true]);
+                Assert.Equal("CEO", contact.Fields[FieldNames.JobTitleAutomationID, true]);
+                Assert.Equal("Sales", contact.Fields[FieldNames.DivisionAutomationID, true]);
                 Assert.Equal("jane@acme.example", Host.Field(contact, 140476583));
                 Assert.Equal("jane@home.example", Host.Field(contact, 1391559063));
                 Company company = host.Companies().Single();
@@ -108,7 +108,7 @@ namespace VelviBex.Tests
 
                 Assert.Same(old, host.Contacts().Single());
                 Assert.Equal("Jane Doe", old.FullName);
-                Assert.Equal("CEO", old.Fields[ns.JobTitleAutomationID, true]);
+                Assert.Equal("CEO", old.Fields[FieldNames.JobTitleAutomationID, true]);
                 Assert.Equal(ExportPhase.VCARD_NOTE_DEBUG_ACTIVITY_SUCCESSFULL, host.Form.Outcome);
             }
         }
