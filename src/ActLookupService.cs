@@ -189,20 +189,20 @@ namespace VelviBex
 
                 if (PxLogPtr != null) PxLogPtr.WL("BEGIN -- BuildCompCriteriaFromUpdateCriteria()");
 
-                if (SettingsPtr.HasFlagSix == true &&
+                if (SettingsPtr.MatchCompanyOnName == true &&
                     PxDataPtr.GetCompany().Length > 0)
                     crit_sz++;
-                if (SettingsPtr.HasFlagEight == true &&
+                if (SettingsPtr.MatchCompanyOnDivision == true &&
                     PxDataPtr.GetDivision().Length > 0)
                     crit_sz++;
                 /* Company phone number */
-                if (SettingsPtr.HasFlagTwentySix == true &&
+                if (SettingsPtr.MatchCompanyOnPhone == true &&
                     PxDataPtr.GetCompanyPhone().Length > 0)
                     crit_sz++;
-                if (SettingsPtr.HasFlagThirteen == true &&
+                if (SettingsPtr.MatchCompanyOnCity == true &&
                     PxDataPtr.GetBizCity().Length > 0)
                     crit_sz++;
-                if (SettingsPtr.HasFlagFifteen == true &&
+                if (SettingsPtr.MatchCompanyOnZip == true &&
                     PxDataPtr.GetBizZip().Length > 0)
                     crit_sz++;
 
@@ -212,7 +212,7 @@ namespace VelviBex
                 LogicalOperator lOR = LogicalOperator.And;
                 Criteria[] search_criteria = new Criteria[crit_sz];
                 int crtIdx = 0;
-                if (SettingsPtr.HasFlagSix == true &&
+                if (SettingsPtr.MatchCompanyOnName == true &&
                     PxDataPtr.GetCompany().Length > 0)
                 {
                     cc =
@@ -228,7 +228,7 @@ namespace VelviBex
                     crtIdx++;
                 }
 
-                if (SettingsPtr.HasFlagEight == true &&
+                if (SettingsPtr.MatchCompanyOnDivision == true &&
                     PxDataPtr.GetDivision().Length > 0)
                 {
                     cc =
@@ -244,7 +244,7 @@ namespace VelviBex
                     crtIdx++;
                 }
                 /* Company phone number */
-                if (SettingsPtr.HasFlagTwentySix == true &&
+                if (SettingsPtr.MatchCompanyOnPhone == true &&
                     PxDataPtr.GetCompanyPhone().Length > 0)
                 {
                     cphone = ExtractFormatlessPhone(PxDataPtr.GetCompanyPhone());
@@ -263,7 +263,7 @@ namespace VelviBex
                     crtIdx++;
                 }
 
-                if (SettingsPtr.HasFlagThirteen == true &&
+                if (SettingsPtr.MatchCompanyOnCity == true &&
                     PxDataPtr.GetBizCity().Length > 0)
                 {
                     cc =
@@ -279,7 +279,7 @@ namespace VelviBex
                     crtIdx++;
                 }
 
-                if (SettingsPtr.HasFlagFifteen == true &&
+                if (SettingsPtr.MatchCompanyOnZip == true &&
                     PxDataPtr.GetBizZip().Length > 0)
                 {
                     credo = ExtractZip(PxDataPtr.GetBizZip(), ref zip4);
@@ -324,35 +324,35 @@ namespace VelviBex
 
                 if (PxLogPtr != null) PxLogPtr.WL("BEGIN -- BuildContCriteriaFromUpdateCriteria()");
 
-                if (SettingsPtr.HasFlagFour == true &&
+                if (SettingsPtr.MatchContactOnName == true &&
                     PxDataPtr.GetContact().Length > 0)
                     crit_sz++;
-                if (SettingsPtr.HasPhoneFlagSix == true &&
+                if (SettingsPtr.MatchContactOnCompany == true &&
                     PxDataPtr.GetCompany().Length > 0)
                     crit_sz++;
 
                 if (SettingsPtr.Offset == 1)
                 {
-                    if (SettingsPtr.HasFlagThirtyNine == true &&
+                    if (SettingsPtr.MatchContactOnEmail == true &&
                         PxDataPtr.GetPersonalEmail().Length > 0)
                         crit_sz++;
-                    if (SettingsPtr.HasDialFlagTwentySix == true &&
+                    if (SettingsPtr.MatchContactOnPhone == true &&
                         PxDataPtr.GetContactHomePhone().Length > 0)
                         crit_sz++;
-                    if (SettingsPtr.HasDialFlagFifteen == true &&
+                    if (SettingsPtr.MatchContactOnZip == true &&
                         PxDataPtr.GetHomeZip().Length > 0)
                         crit_sz++;
 
                 }
                 else
                 {
-                    if (SettingsPtr.HasFlagThirtyNine == true &&
+                    if (SettingsPtr.MatchContactOnEmail == true &&
                         PxDataPtr.GetCompanyEmail().Length > 0)
                         crit_sz++;
-                    if (SettingsPtr.HasDialFlagTwentySix == true &&
+                    if (SettingsPtr.MatchContactOnPhone == true &&
                         PxDataPtr.GetCompanyPhone().Length > 0)
                         crit_sz++;
-                    if (SettingsPtr.HasDialFlagFifteen == true &&
+                    if (SettingsPtr.MatchContactOnZip == true &&
                         PxDataPtr.GetBizZip().Length > 0)
                         crit_sz++;
                 }
@@ -363,7 +363,7 @@ namespace VelviBex
                 Criteria[] search_criteria = new Criteria[crit_sz];
                 LogicalOperator lOR = LogicalOperator.And;
                 int crtIdx = 0;
-                if (SettingsPtr.HasFlagFour == true &&
+                if (SettingsPtr.MatchContactOnName == true &&
                     PxDataPtr.GetContact().Length > 0)
                 {
                     cc =
@@ -379,7 +379,7 @@ namespace VelviBex
                     crtIdx++;
                 }
 
-                if (SettingsPtr.HasPhoneFlagSix == true &&
+                if (SettingsPtr.MatchContactOnCompany == true &&
                     PxDataPtr.GetCompany().Length > 0)
                 {
                     cc =
@@ -398,7 +398,7 @@ namespace VelviBex
                 if (SettingsPtr.Offset == 1)
                 {
                     /* Use email as a contact dupe criterion */
-                    if (SettingsPtr.HasFlagThirtyNine == true &&
+                    if (SettingsPtr.MatchContactOnEmail == true &&
                         PxDataPtr.GetPersonalEmail().Length > 0)
                     {
                         cc =
@@ -414,7 +414,7 @@ namespace VelviBex
                         crtIdx++;
                     }
                     /* Phone Number as the contact dupe criterion */
-                    if (SettingsPtr.HasDialFlagTwentySix == true &&
+                    if (SettingsPtr.MatchContactOnPhone == true &&
                         PxDataPtr.GetContactHomePhone().Length > 0)
                     {
                         phone = ExtractFormatlessPhone(PxDataPtr.GetContactHomePhone());
@@ -434,7 +434,7 @@ namespace VelviBex
                     }
 
                     /* ZipCode as the contact dupe criterion */
-                    if (SettingsPtr.HasDialFlagFifteen == true &&
+                    if (SettingsPtr.MatchContactOnZip == true &&
                         PxDataPtr.GetHomeZip().Length > 0)
                     {
                         credo = ExtractZip(PxDataPtr.GetHomeZip(), ref zip4);
@@ -455,7 +455,7 @@ namespace VelviBex
                 else
                 {
                     /* Use email as a contact dupe criterion */
-                    if (SettingsPtr.HasFlagThirtyNine == true &&
+                    if (SettingsPtr.MatchContactOnEmail == true &&
                         PxDataPtr.GetCompanyEmail().Length > 0)
                     {
                         cc =
@@ -471,7 +471,7 @@ namespace VelviBex
                         crtIdx++;
                     }
                     /* Phone Number as the contact dupe criterion */
-                    if (SettingsPtr.HasDialFlagTwentySix == true &&
+                    if (SettingsPtr.MatchContactOnPhone == true &&
                         PxDataPtr.GetCompanyPhone().Length > 0)
                     {
                         phone = ExtractFormatlessPhone(PxDataPtr.GetCompanyPhone());
@@ -490,7 +490,7 @@ namespace VelviBex
                         crtIdx++;
                     }
                     /* ZipCode as the contact dupe criterion */
-                    if (SettingsPtr.HasDialFlagFifteen == true &&
+                    if (SettingsPtr.MatchContactOnZip == true &&
                         PxDataPtr.GetBizZip().Length > 0)
                     {
                         credo = ExtractZip(PxDataPtr.GetBizZip(), ref zip4);

@@ -41,19 +41,19 @@ public class ContactState
 	 private  long  timestamp;
 	 private  bool  isLocked;
 	 private  bool  isMarked;
-	 private  bool  hasFlagFifteen;
-	 private  bool  hasFlagFour;
-	 private  bool  hasPhoneFlagSix;
-	 private  bool  hasDialFlagTwentySix;
-	 private  bool  hasDialFlagFifteen;
+	 private  bool  matchCompanyOnZip;
+	 private  bool  matchContactOnName;
+	 private  bool  matchContactOnCompany;
+	 private  bool  matchContactOnPhone;
+	 private  bool  matchContactOnZip;
 	 private  bool  isDeleted;
 	 private  bool  isArchived;
 	 private  bool  isShared;
-	 private  bool  hasFlagSix;
-	 private  bool  hasFlagEight;
-	 private  bool  hasFlagTwentySix;
-	 private  bool  hasFlagThirteen;
-	 private  bool  hasFlagThirtyNine;
+	 private  bool  matchCompanyOnName;
+	 private  bool  matchCompanyOnDivision;
+	 private  bool  matchCompanyOnPhone;
+	 private  bool  matchCompanyOnCity;
+	 private  bool  matchContactOnEmail;
 	 private  string  remark;
 	 private  bool  isVisible;
 	 private  bool  isHidden;
@@ -398,93 +398,93 @@ public class ContactState
 			isShared = value;
 		}
 	}
-	public   bool  HasFlagSix
+	public   bool  MatchCompanyOnName
 	{
 		get
 		{
 			{
-				return this.hasFlagSix;
+				return this.matchCompanyOnName;
 			}
 		}
 	}
-	public   bool  HasFlagEight
+	public   bool  MatchCompanyOnDivision
 	{
 		get
 		{
 			{
-				return this.hasFlagEight;
+				return this.matchCompanyOnDivision;
 			}
 		}
 	}
-	public   bool  HasFlagTwentySix
+	public   bool  MatchCompanyOnPhone
 	{
 		get
 		{
 			{
-				return this.hasFlagTwentySix;
+				return this.matchCompanyOnPhone;
 			}
 		}
 	}
-	public   bool  HasFlagThirteen
+	public   bool  MatchCompanyOnCity
 	{
 		get
 		{
 			{
-				return this.hasFlagThirteen;
+				return this.matchCompanyOnCity;
 			}
 		}
 	}
-	public   bool  HasFlagFifteen
+	public   bool  MatchCompanyOnZip
 	{
 		get
 		{
 			{
-				return this.hasFlagFifteen;
+				return this.matchCompanyOnZip;
 			}
 		}
 	}
-	public   bool  HasFlagFour
+	public   bool  MatchContactOnName
 	{
 		get
 		{
 			{
-				return this.hasFlagFour;
+				return this.matchContactOnName;
 			}
 		}
 	}
-	public   bool  HasPhoneFlagSix
+	public   bool  MatchContactOnCompany
 	{
 		get
 		{
 			{
-				return this.hasPhoneFlagSix;
+				return this.matchContactOnCompany;
 			}
 		}
 	}
-	public   bool  HasFlagThirtyNine
+	public   bool  MatchContactOnEmail
 	{
 		get
 		{
 			{
-				return this.hasFlagThirtyNine;
+				return this.matchContactOnEmail;
 			}
 		}
 	}
-	public   bool  HasDialFlagTwentySix
+	public   bool  MatchContactOnPhone
 	{
 		get
 		{
 			{
-				return this.hasDialFlagTwentySix;
+				return this.matchContactOnPhone;
 			}
 		}
 	}
-	public   bool  HasDialFlagFifteen
+	public   bool  MatchContactOnZip
 	{
 		get
 		{
 			{
-				return this.hasDialFlagFifteen;
+				return this.matchContactOnZip;
 			}
 		}
 	}
@@ -547,39 +547,39 @@ public class ContactState
 	{
 		string str = contactFlagsText;
 		string[] parts = str.Split(new char[] { '&' });
-		hasFlagSix = false;
-		hasFlagEight = false;
-		hasFlagTwentySix = false;
-		hasFlagThirteen = false;
-		hasFlagFifteen = false;
+		matchCompanyOnName = false;
+		matchCompanyOnDivision = false;
+		matchCompanyOnPhone = false;
+		matchCompanyOnCity = false;
+		matchCompanyOnZip = false;
 		if (ContainsValue(parts, Convert.ToString(6)))
 		{
 			{
-				hasFlagSix = true;
+				matchCompanyOnName = true;
 			}
 		}
 		if (ContainsValue(parts, Convert.ToString(8)))
 		{
 			{
-				hasFlagEight = true;
+				matchCompanyOnDivision = true;
 			}
 		}
 		if (ContainsValue(parts, Convert.ToString(26)))
 		{
 			{
-				hasFlagTwentySix = true;
+				matchCompanyOnPhone = true;
 			}
 		}
 		if (ContainsValue(parts, Convert.ToString(13)))
 		{
 			{
-				hasFlagThirteen = true;
+				matchCompanyOnCity = true;
 			}
 		}
 		if (ContainsValue(parts, Convert.ToString(15)))
 		{
 			{
-				hasFlagFifteen = true;
+				matchCompanyOnZip = true;
 			}
 		}
 	}
@@ -587,39 +587,39 @@ public class ContactState
 	{
 		string val = phoneFlagsText;
 		string[] strArray = val.Split(new char[] { '&' });
-		hasFlagFour = false;
-		hasPhoneFlagSix = false;
-		hasFlagThirtyNine = false;
-		hasDialFlagTwentySix = false;
-		hasDialFlagFifteen = false;
+		matchContactOnName = false;
+		matchContactOnCompany = false;
+		matchContactOnEmail = false;
+		matchContactOnPhone = false;
+		matchContactOnZip = false;
 		if (ContainsValue(strArray,Convert.ToString(4)))
 		{
 			{
-				hasFlagFour = true;
+				matchContactOnName = true;
 			}
 		}
 		if (ContainsValue(strArray,Convert.ToString(6)))
 		{
 			{
-				hasPhoneFlagSix = true;
+				matchContactOnCompany = true;
 			}
 		}
 		if (ContainsValue(strArray,Convert.ToString(39)))
 		{
 			{
-				hasFlagThirtyNine = true;
+				matchContactOnEmail = true;
 			}
 		}
 		if (ContainsValue(strArray,Convert.ToString(26)))
 		{
 			{
-				hasDialFlagTwentySix = true;
+				matchContactOnPhone = true;
 			}
 		}
 		if (ContainsValue(strArray,Convert.ToString(15)))
 		{
 			{
-				hasDialFlagFifteen = true;
+				matchContactOnZip = true;
 			}
 		}
 	}

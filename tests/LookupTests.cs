@@ -13,17 +13,17 @@ namespace VelviBex.Tests
         public void FlagListsSetOnlyTheExactFlags()
         {
             var state = new ContactState { PhoneFlagsText = "4&14&39", ContactFlagsText = "6&26&150" };
-            Assert.True(state.HasFlagFour);
-            Assert.True(state.HasFlagThirtyNine);
-            Assert.False(state.HasPhoneFlagSix);
-            Assert.False(state.HasDialFlagFifteen);
-            Assert.True(state.HasFlagSix);
-            Assert.True(state.HasFlagTwentySix);
-            Assert.False(state.HasFlagFifteen);
+            Assert.True(state.MatchContactOnName);
+            Assert.True(state.MatchContactOnEmail);
+            Assert.False(state.MatchContactOnCompany);
+            Assert.False(state.MatchContactOnZip);
+            Assert.True(state.MatchCompanyOnName);
+            Assert.True(state.MatchCompanyOnPhone);
+            Assert.False(state.MatchCompanyOnZip);
 
             state.PhoneFlagsText = "6";
-            Assert.False(state.HasFlagFour);
-            Assert.True(state.HasPhoneFlagSix);
+            Assert.False(state.MatchContactOnName);
+            Assert.True(state.MatchContactOnCompany);
         }
 
         private static ActLookupService Service(Host host, string phoneFlags, string contactFlags, long offset = 0)
