@@ -80,8 +80,8 @@ namespace VelviBex
 						pxSettings.UpdateCompanyAddress = Convert.ToBoolean(Convert.ToInt32(settings["UPDATECOMPANYADDRESS"]));
 						pxSettings.UpdateCompanyAltAddress = Convert.ToBoolean(Convert.ToInt32(settings["UPDATECOMPANYALTADDRESS"]));
 						pxSettings.OpenActivities = Convert.ToBoolean(Convert.ToInt32(settings["OPENACTIVITIES"]));
-						pxSettings.sd = Convert.ToBoolean(Convert.ToInt32(settings["SD"]));
-						pxSettings.sb = Convert.ToBoolean(Convert.ToInt32(settings["SB"]));
+						pxSettings.ScheduleNewActivity = Convert.ToBoolean(Convert.ToInt32(settings["SD"]));
+						pxSettings.ShowContact = Convert.ToBoolean(Convert.ToInt32(settings["SB"]));
 						pxSettings.vcaMatchSolicitors = Convert.ToBoolean(Convert.ToInt32(settings["VCAMATCHSOLICITORS"]));
 						pxSettings.Mode = (ExportMode)Convert.ToInt32(settings["MODE"]);
 						pxSettings.CondoRegime = Convert.ToInt32(settings["CONDOREGIME"]);

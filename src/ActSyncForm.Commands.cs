@@ -162,7 +162,7 @@ namespace VelviBex
                     if (pxSettings.OpenActivities)
                     {
                         if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::STS:: ");
-                        if (pxSettings.sd == false)
+                        if (pxSettings.ScheduleNewActivity == false)
                         {
                             if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::STS:: PxActOpenExistingActivityRecord()");
                             EditFirstActivity();
@@ -223,7 +223,7 @@ namespace VelviBex
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: ERR:: Started");
                     RefreshViews();
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: ERR:: Success");
-                    if (pxSettings.sb)
+                    if (pxSettings.ShowContact)
                     {
                         if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: ERR:: Run Ext Program");
                         ShowContactAndActivate();
@@ -291,7 +291,7 @@ namespace VelviBex
         {
             try
             {
-                if (pxSettings.sd == true)
+                if (pxSettings.ScheduleNewActivity == true)
                 {
                     application.UIActivityManager.ScheduleNewActivity(application.ActFramework.Activities.GetDefaultActivityType());
                     return true;

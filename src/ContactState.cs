@@ -530,8 +530,8 @@ public class ContactState
 	public   bool  UpdateCompanyAddress { get; set; }
 	public   bool  UpdateCompanyAltAddress { get; set; }
 	public   bool  OpenActivities { get; set; }
-	public   bool  sd { get; set; }
-	public   bool  sb { get; set; }
+	public   bool  ScheduleNewActivity { get; set; }
+	public   bool  ShowContact { get; set; }
 	public   bool  vcaMatchSolicitors { get; set; }
 	public   ExportMode  Mode { get; set; }
 	public   int  CondoRegime { get; set; }
