@@ -41,14 +41,14 @@ namespace VelviBex
                     return 0;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("UFT") == 0)
+                if (callerInfo.GetCommand().CompareTo("UFT") == 0)
                 {
                     if (log == null) Outcome = ExportPhase.VCARD_NOTE_UPDATE_FAMILYTREE_UNLOGGED;
                     else Outcome = ExportPhase.VCARD_NOTE_UPDATE_FAMILYTREE_CREATED;
                     return 1;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("LOG") == 0)
+                if (callerInfo.GetCommand().CompareTo("LOG") == 0)
                 {
                     log = new LogWriter(callerInfo.GetFirstName());
                     log.WL("SolroviaPlugClass::SolroviaStart():: LOG:: Started");
@@ -58,7 +58,7 @@ namespace VelviBex
                 }
 
                 //UIA=11
-                if (callerInfo.GetUnknown().CompareTo("UIA") == 0)
+                if (callerInfo.GetCommand().CompareTo("UIA") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: UIA");
                     Outcome = ExportPhase.VCARD_NOTE_UPDATE_STATUS_BETA_INSTALLED;
@@ -73,7 +73,7 @@ namespace VelviBex
                 }
 
                 //USA=12
-                if (callerInfo.GetUnknown().CompareTo("USA") == 0 && caPhLen == 1)
+                if (callerInfo.GetCommand().CompareTo("USA") == 0 && caPhLen == 1)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: USA");
                     Outcome = ExportPhase.VCARD_NOTE_DEBUG_ACTIVITY_UNSUCCESSFULL;
@@ -97,7 +97,7 @@ namespace VelviBex
                 }
 
                 //UFL=13
-                if (callerInfo.GetUnknown().CompareTo("UFL") == 0)
+                if (callerInfo.GetCommand().CompareTo("UFL") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: UFL");
                     Outcome = ExportPhase.VCARD_NOTE_DEBUG_FAMILYTREE_COULD_NOT_INSTALL;
@@ -112,7 +112,7 @@ namespace VelviBex
                 }
 
                 //UNA=14
-                if (callerInfo.GetUnknown().CompareTo("UNA") == 0)
+                if (callerInfo.GetCommand().CompareTo("UNA") == 0)
                 {
                     if (!pxSettings.vcaMatchSolicitors) return 0;
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::UNA");
@@ -127,7 +127,7 @@ namespace VelviBex
                     return 0;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("MNA") == 0)
+                if (callerInfo.GetCommand().CompareTo("MNA") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::MNA");
                     Outcome = ExportPhase.VCARD_NOTE_MISSED_CALL;
@@ -142,7 +142,7 @@ namespace VelviBex
                     return 0;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("TSK") == 0)
+                if (callerInfo.GetCommand().CompareTo("TSK") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: TSK:: Started");
                     Outcome = ExportPhase.VCARD_NOTE_TASK_UNSUCCESSFULL;
@@ -157,7 +157,7 @@ namespace VelviBex
                     return 0;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("STS") == 0)
+                if (callerInfo.GetCommand().CompareTo("STS") == 0)
                 {
                     if (pxSettings.OpenActivities)
                     {
@@ -177,7 +177,7 @@ namespace VelviBex
                     return 1;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("ASO") == 0)
+                if (callerInfo.GetCommand().CompareTo("ASO") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::ASO:: ");
 
@@ -200,7 +200,7 @@ namespace VelviBex
                     return 1;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("GAT") == 0)
+                if (callerInfo.GetCommand().CompareTo("GAT") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: GAT:: Started");
                     psubst = "GET ACTIVITY TYPES";
@@ -218,7 +218,7 @@ namespace VelviBex
                     return 1;
                 }
 
-                if (callerInfo.GetUnknown().CompareTo("ERR") == 0)
+                if (callerInfo.GetCommand().CompareTo("ERR") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: ERR:: Started");
                     RefreshViews();

@@ -112,12 +112,12 @@ public class ContactRecord
 	{
 		return 1;
 	}
-	public  string  GetUnknown()
+	public  string  GetCommand()
 	{
 		if (this.values.Length > 0)
 		{
 			{
-				return values[(int)0];
+				return values[0];
 			}
 		}
 		return "";
@@ -127,7 +127,7 @@ public class ContactRecord
 		if (this.values.Length > 1)
 		{
 			{
-				return values[(int)1];
+				return values[1];
 			}
 		}
 		return "";
@@ -137,7 +137,7 @@ public class ContactRecord
 		if (this.values.Length > 85)
 		{
 			{
-				return values[(int)85];
+				return values[85];
 			}
 		}
 		return "";
@@ -158,7 +158,7 @@ public class ContactRecord
 		if (this.values.Length > 6)
 		{
 			{
-				return values[(int)6];
+				return values[6];
 			}
 		}
 		return "";
@@ -168,7 +168,7 @@ public class ContactRecord
 		if (this.values.Length > 7)
 		{
 			{
-				return values[(int)7];
+				return values[7];
 			}
 		}
 		return "";
@@ -178,7 +178,7 @@ public class ContactRecord
 		if (this.values.Length > 8)
 		{
 			{
-				return values[(int)8];
+				return values[8];
 			}
 		}
 		return "";
@@ -188,7 +188,7 @@ public class ContactRecord
 		if (this.values.Length > 9)
 		{
 			{
-				return values[(int)9];
+				return values[9];
 			}
 		}
 		return "";
@@ -198,7 +198,7 @@ public class ContactRecord
 		if (this.values.Length > 10)
 		{
 			{
-				return values[(int)10];
+				return values[10];
 			}
 		}
 		return "";
@@ -208,7 +208,7 @@ public class ContactRecord
 		if (this.values.Length > 11)
 		{
 			{
-				return values[(int)11];
+				return values[11];
 			}
 		}
 		return "";
@@ -218,7 +218,7 @@ public class ContactRecord
 		if (this.values.Length > 18)
 		{
 			{
-				return values[(int)18];
+				return values[18];
 			}
 		}
 		return "";
@@ -228,7 +228,7 @@ public class ContactRecord
 		if (this.values.Length > 19)
 		{
 			{
-				return values[(int)19];
+				return values[19];
 			}
 		}
 		return "";
@@ -238,7 +238,7 @@ public class ContactRecord
 		if (this.values.Length > 20)
 		{
 			{
-				return values[(int)20];
+				return values[20];
 			}
 		}
 		return "";
@@ -248,7 +248,7 @@ public class ContactRecord
 		if (this.values.Length > 13)
 		{
 			{
-				return values[(int)13];
+				return values[13];
 			}
 		}
 		return "";
@@ -258,7 +258,7 @@ public class ContactRecord
 		if (this.values.Length > 21)
 		{
 			{
-				return values[(int)21];
+				return values[21];
 			}
 		}
 		return "";
@@ -268,7 +268,7 @@ public class ContactRecord
 		if (this.values.Length > 14)
 		{
 			{
-				return values[(int)14];
+				return values[14];
 			}
 		}
 		return "";
@@ -278,7 +278,7 @@ public class ContactRecord
 		if (this.values.Length > 22)
 		{
 			{
-				return values[(int)22];
+				return values[22];
 			}
 		}
 		return "";
@@ -288,7 +288,7 @@ public class ContactRecord
 		if (this.values.Length > 15)
 		{
 			{
-				return values[(int)15];
+				return values[15];
 			}
 		}
 		return "";
@@ -298,7 +298,7 @@ public class ContactRecord
 		if (this.values.Length > 23)
 		{
 			{
-				return values[(int)23];
+				return values[23];
 			}
 		}
 		return "";
@@ -309,7 +309,7 @@ public class ContactRecord
 		{
 			{
 				string str = null;
-				string country = values[(int)16];
+				string country = values[16];
 				if (country.Length == 0)
 				{
 					{
@@ -337,7 +337,7 @@ public class ContactRecord
 		{
 			{
 				string value = null;
-				string country = values[(int)24];
+				string country = values[24];
 				if (country.Length == 0)
 				{
 					{
@@ -364,7 +364,7 @@ public class ContactRecord
 		if (this.values.Length > 26)
 		{
 			{
-				return values[(int)26];
+				return values[26];
 			}
 		}
 		return "";
@@ -374,7 +374,7 @@ public class ContactRecord
 		if (this.values.Length > 34)
 		{
 			{
-				return values[(int)34];
+				return values[34];
 			}
 		}
 		return "";
@@ -384,7 +384,7 @@ public class ContactRecord
 		if (this.values.Length > 28)
 		{
 			{
-				return values[(int)28];
+				return values[28];
 			}
 		}
 		return "";
@@ -394,7 +394,7 @@ public class ContactRecord
 		if (this.values.Length > 29)
 		{
 			{
-				return values[(int)29];
+				return values[29];
 			}
 		}
 		return "";
@@ -404,7 +404,7 @@ public class ContactRecord
 		if (this.values.Length > 26)
 		{
 			{
-				return values[(int)26];
+				return values[26];
 			}
 		}
 		return "";
@@ -414,7 +414,7 @@ public class ContactRecord
 		if (this.values.Length > 34)
 		{
 			{
-				return values[(int)34];
+				return values[34];
 			}
 		}
 		return "";
@@ -424,7 +424,7 @@ public class ContactRecord
 		if (this.values.Length > 118)
 		{
 			{
-				return values[(int)118];
+				return values[118];
 			}
 		}
 		return "";
@@ -434,7 +434,7 @@ public class ContactRecord
 		if (this.values.Length > 39)
 		{
 			{
-				return values[(int)39];
+				return values[39];
 			}
 		}
 		return "";
@@ -444,7 +444,7 @@ public class ContactRecord
 		if (this.values.Length > 31)
 		{
 			{
-				return values[(int)31];
+				return values[31];
 			}
 		}
 		return "";
@@ -454,7 +454,7 @@ public class ContactRecord
 		if (this.values.Length > 31)
 		{
 			{
-				return values[(int)31];
+				return values[31];
 			}
 		}
 		return "";
@@ -464,7 +464,7 @@ public class ContactRecord
 		if (this.values.Length > 35)
 		{
 			{
-				return values[(int)35];
+				return values[35];
 			}
 		}
 		return "";
@@ -474,7 +474,7 @@ public class ContactRecord
 		if (this.values.Length > 36)
 		{
 			{
-				return values[(int)36];
+				return values[36];
 			}
 		}
 		return "";
@@ -484,7 +484,7 @@ public class ContactRecord
 		if (this.values.Length > 120)
 		{
 			{
-				return values[(int)120];
+				return values[120];
 			}
 		}
 		return "";
@@ -494,7 +494,7 @@ public class ContactRecord
 		if (this.values.Length > 119)
 		{
 			{
-				return values[(int)119];
+				return values[119];
 			}
 		}
 		return "";
@@ -504,7 +504,7 @@ public class ContactRecord
 		if (this.values.Length > 59)
 		{
 			{
-				return values[(int)59];
+				return values[59];
 			}
 		}
 		return "";
@@ -514,7 +514,7 @@ public class ContactRecord
 		if (this.values.Length > 127)
 		{
 			{
-				return values[(int)127];
+				return values[127];
 			}
 		}
 		return "";
@@ -524,7 +524,7 @@ public class ContactRecord
 		if (this.values.Length > 126)
 		{
 			{
-				return values[(int)126];
+				return values[126];
 			}
 		}
 		return "";
@@ -534,7 +534,7 @@ public class ContactRecord
 		if (this.values.Length > 32)
 		{
 			{
-				return values[(int)32];
+				return values[32];
 			}
 		}
 		return "";
@@ -544,7 +544,7 @@ public class ContactRecord
 		if (this.values.Length > capid)
 		{
 			{
-				return values[(int)capid];
+				return values[capid];
 			}
 		}
 		return "";
