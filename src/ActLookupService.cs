@@ -61,11 +61,11 @@ namespace VelviBex
                 if ((cl.GetCompanies(null) != null) &&
                     (cl.GetCompanies(null).Count != 0))
                 {
-                    return (Company)cl.GetCompanies(null)[0];
+                    return cl.GetCompanies(null)[0];
                 }
                 else
                 {
-                    return (Company)null;
+                    return null;
                 }
             }
             catch (Exception e)
@@ -73,7 +73,7 @@ namespace VelviBex
                 if (PxLogPtr != null)
                     PxLogPtr.WL("Exception: " + e.Message + " occurred while checking for company dupes");
             }
-            return (Company)null;
+            return null;
         }
 
         public CompanyLookup GetCompanyLookupByCompanyName(String CompanyName)
@@ -81,7 +81,7 @@ namespace VelviBex
             try
             {
                 if (CompanyName == null || CompanyName.Length == 0)
-                    return (CompanyLookup)null;
+                    return null;
 
                 OperatorEnum optr = OperatorEnum.EqualTo;
                 CriteriaColumn cc =
@@ -99,7 +99,7 @@ namespace VelviBex
                 }
                 else
                 {
-                    return (CompanyLookup)null;
+                    return null;
                 }
             }
             catch (Exception e)
@@ -107,7 +107,7 @@ namespace VelviBex
                 if (PxLogPtr != null)
                     PxLogPtr.WL("Exception: " + e.Message + " occurred while looking up company dupes by CompanyName");
             }
-            return (CompanyLookup)null;
+            return null;
         }
 
         public CompanyLookup GetCompanyLookupByPxSetting()
@@ -127,12 +127,12 @@ namespace VelviBex
                     }
                     else
                     {
-                        return (CompanyLookup)null;
+                        return null;
                     }
                 }
                 else
                 {
-                    return (CompanyLookup)null;
+                    return null;
                 }
             }
             catch (Exception e)
@@ -140,7 +140,7 @@ namespace VelviBex
                 if (PxLogPtr != null)
                     PxLogPtr.WL("Exception: " + e.Message + " occurred while looking up company dupes by Px General settings");
             }
-            return (CompanyLookup)null;
+            return null;
         }
 
         public ContactLookup GetContactLookupByPxSetting()
@@ -160,12 +160,12 @@ namespace VelviBex
                     }
                     else
                     {
-                        return (ContactLookup)null;
+                        return null;
                     }
                 }
                 else
                 {
-                    return (ContactLookup)null;
+                    return null;
                 }
             }
             catch (Exception e)
@@ -173,7 +173,7 @@ namespace VelviBex
                 if (PxLogPtr != null)
                     PxLogPtr.WL("Exception: " + e.Message + " occurred while looking up contact dupes by Px General settings");
             }
-            return (ContactLookup)null;
+            return null;
         }
 
         private Criteria[] BuildCompCriteriaFromUpdateCriteria()
@@ -184,7 +184,7 @@ namespace VelviBex
                 CriteriaColumn cc;
                 OperatorEnum optr = OperatorEnum.EqualTo;
                 String zip4 = String.Empty;
-                String credo = String.Empty;
+                String zip5 = String.Empty;
                 String cphone = String.Empty;
 
                 if (PxLogPtr != null) PxLogPtr.WL("BEGIN -- BuildCompCriteriaFromUpdateCriteria()");
@@ -207,9 +207,9 @@ namespace VelviBex
                     crit_sz++;
 
                 if (crit_sz == 0)
-                    return (Criteria[])null;
+                    return null;
 
-                LogicalOperator lOR = LogicalOperator.And;
+                LogicalOperator lastOperator = LogicalOperator.And;
                 Criteria[] search_criteria = new Criteria[crit_sz];
                 int crtIdx = 0;
                 if (SettingsPtr.MatchCompanyOnName == true &&
@@ -282,7 +282,7 @@ namespace VelviBex
                 if (SettingsPtr.MatchCompanyOnZip == true &&
                     PxDataPtr.GetBizZip().Length > 0)
                 {
-                    credo = ExtractZip(PxDataPtr.GetBizZip(), ref zip4);
+                    zip5 = ExtractZip(PxDataPtr.GetBizZip(), ref zip4);
                     /* We always beginswith the company zip */
                     cc =
                     ActFm.Lookups.GetCriteriaColumn("Company",
@@ -292,13 +292,13 @@ namespace VelviBex
                         LogicalOperator = LogicalOperator.Or,
                         CriteriaColumn = cc,
                         Operator = OperatorEnum.BeginsWith,
-                        Value = credo
+                        Value = zip5
                     };
                     crtIdx++;
                 }
 
                 /* Done with criteria - now set the last LogicalOperator */
-                search_criteria[crit_sz - 1].LogicalOperator = lOR;
+                search_criteria[crit_sz - 1].LogicalOperator = lastOperator;
 
                 return search_criteria;
             }
@@ -306,7 +306,7 @@ namespace VelviBex
             {
                 if (PxLogPtr != null)
                     PxLogPtr.WL("Exception: " + e.Message + " occurred in BuildCompCriteriaFromUpdateCriteria");
-                return (Criteria[])null;
+                return null;
             }
 
         }
@@ -317,7 +317,7 @@ namespace VelviBex
             {
                 int crit_sz = 0;
                 String zip4 = String.Empty;
-                String credo = String.Empty;
+                String zip5 = String.Empty;
                 String phone = String.Empty;
                 CriteriaColumn cc;
                 OperatorEnum optr = OperatorEnum.EqualTo;
@@ -358,10 +358,10 @@ namespace VelviBex
                 }
 
                 if (crit_sz == 0)
-                    return (Criteria[])null;
+                    return null;
 
                 Criteria[] search_criteria = new Criteria[crit_sz];
-                LogicalOperator lOR = LogicalOperator.And;
+                LogicalOperator lastOperator = LogicalOperator.And;
                 int crtIdx = 0;
                 if (SettingsPtr.MatchContactOnName == true &&
                     PxDataPtr.GetContact().Length > 0)
@@ -437,7 +437,7 @@ namespace VelviBex
                     if (SettingsPtr.MatchContactOnZip == true &&
                         PxDataPtr.GetHomeZip().Length > 0)
                     {
-                        credo = ExtractZip(PxDataPtr.GetHomeZip(), ref zip4);
+                        zip5 = ExtractZip(PxDataPtr.GetHomeZip(), ref zip4);
 
                         cc =
                         ActFm.Lookups.GetCriteriaColumn("Contact",
@@ -447,7 +447,7 @@ namespace VelviBex
                             LogicalOperator = LogicalOperator.Or,
                             CriteriaColumn = cc,
                             Operator = OperatorEnum.BeginsWith,
-                            Value = credo
+                            Value = zip5
                         };
                         crtIdx++;
                     }
@@ -493,7 +493,7 @@ namespace VelviBex
                     if (SettingsPtr.MatchContactOnZip == true &&
                         PxDataPtr.GetBizZip().Length > 0)
                     {
-                        credo = ExtractZip(PxDataPtr.GetBizZip(), ref zip4);
+                        zip5 = ExtractZip(PxDataPtr.GetBizZip(), ref zip4);
 
                         cc =
                         ActFm.Lookups.GetCriteriaColumn("Contact",
@@ -503,14 +503,14 @@ namespace VelviBex
                             LogicalOperator = LogicalOperator.Or,
                             CriteriaColumn = cc,
                             Operator = OperatorEnum.BeginsWith,
-                            Value = credo
+                            Value = zip5
                         };
                         crtIdx++;
                     }
                 }
 
                 /* Done with criteria - now set the last LogicalOperator */
-                search_criteria[crit_sz - 1].LogicalOperator = lOR;
+                search_criteria[crit_sz - 1].LogicalOperator = lastOperator;
 
                 return search_criteria;
             }
@@ -518,7 +518,7 @@ namespace VelviBex
             {
                 if (PxLogPtr != null)
                     PxLogPtr.WL("Exception: " + e.Message + " occurred while building company update criteria");
-                return (Criteria[])null;
+                return null;
             }
         }
 
@@ -555,22 +555,22 @@ namespace VelviBex
                 }
                 else
                 {
-                    char[] badchars = new char[9];
-                    for (int ibx = 0; ibx < badchars.Length; ibx++)
-                        badchars[ibx] = (char)Convert.ToByte(' ');
+                    char[] digits = new char[9];
+                    for (int ibx = 0; ibx < digits.Length; ibx++)
+                        digits[ibx] = ' ';
 
                     FullZip = FullZip.Trim();
-                    int ici = 0;
-                    for (int charidx = 0; charidx < FullZip.Length && ici < 9; charidx++)
+                    int digitCount = 0;
+                    for (int charidx = 0; charidx < FullZip.Length && digitCount < digits.Length; charidx++)
                     {
                         if (Char.IsDigit(FullZip[charidx]))
                         {
-                            badchars[ici] = FullZip[charidx];
-                            ici++;
+                            digits[digitCount] = FullZip[charidx];
+                            digitCount++;
                         }
                     }
 
-                    string FilteredZip = new string(badchars);
+                    string FilteredZip = new string(digits);
                     retval = FilteredZip.Substring(0, 5);
                     Zip4 = FilteredZip.Substring(5, 4);
                     return retval;
