@@ -7,30 +7,29 @@ namespace VelviBex
     {
         int HandleRequest()
         {
-            int caPhLen;
-            string retStr;
-            string psubst;
+            int settingsResult;
+            string bufferText;
+            string resultText;
             try
             {
                 if (log != null)  log.WL("SolroviaPlugClass::SolroviaStart():: Started");
                 Outcome = ExportPhase.VCARD_NOTE_ERROR;
-                caPhLen = ParseSettings(ResultLabel.Text);
-                if (caPhLen == 0)
+                settingsResult = ParseSettings(ResultLabel.Text);
+                if (settingsResult == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: Phone number==0: ");
                     return 0;
                 }
 
-                retStr = "";
-                retStr = PxGetVCardDataFromBuffer(pxSettings.CallData);
-                if (retStr.Length == 0)
+                bufferText = PxGetVCardDataFromBuffer(pxSettings.CallData);
+                if (bufferText.Length == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: PxGetVCardDataFromBuffer:: retStr==0:");
                     return 0;
                 }
 
 
-                if (callerInfo.SetDataArr(retStr, new char[] { '|' }) <= 0)
+                if (callerInfo.SetDataArr(bufferText, new char[] { '|' }) <= 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: SolroviaPlugClass:: vcard1.SetDataArr <= 0:");
                     return 0;
@@ -73,7 +72,7 @@ namespace VelviBex
                 }
 
                 //USA=12
-                if (callerInfo.GetCommand().CompareTo("USA") == 0 && caPhLen == 1)
+                if (callerInfo.GetCommand().CompareTo("USA") == 0 && settingsResult == 1)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: USA");
                     Outcome = ExportPhase.VCARD_NOTE_DEBUG_ACTIVITY_UNSUCCESSFULL;
@@ -181,14 +180,14 @@ namespace VelviBex
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::ASO:: ");
 
-                    psubst = "";
+                    resultText = "";
                     contactFieldMap = new ColumnNameMap();
                     activityFieldMap = new CapabilityNameMap();
                     contactFieldMap.RemoveAllKeyValuePair();
                     contactFieldMap.AddDefaultKeyValuePairs();
                     activityFieldMap.RemoveAllKeyValuePair();
                     activityFieldMap.AddDefaultKeyValuePairs();
-                    if (!GetUserFields(ref psubst))
+                    if (!GetUserFields(ref resultText))
                     {
                         return 0;
                     }
@@ -196,25 +195,25 @@ namespace VelviBex
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::ASO:: Success");
                     Outcome = ExportPhase.VCARD_NOTE_GET_PREVIOUS_ACTIVITY_DATA_SUCCESSFUL;
 
-                    ResultLabel.Text = psubst;
+                    ResultLabel.Text = resultText;
                     return 1;
                 }
 
                 if (callerInfo.GetCommand().CompareTo("GAT") == 0)
                 {
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart():: GAT:: Started");
-                    psubst = "GET ACTIVITY TYPES";
-                    var gtt = new ActivityTypeSync();
-                    gtt.Framework = Framework;
-                    if (log != null) gtt.SetLogClassPointer(log);
+                    resultText = "GET ACTIVITY TYPES";
+                    var activityTypes = new ActivityTypeSync();
+                    activityTypes.Framework = Framework;
+                    if (log != null) activityTypes.SetLogClassPointer(log);
                     Outcome = ExportPhase.VCARD_NOTE_GAT_UNSUCCESSFULL;
-                    if (!gtt.GetActivityTypesNPriority(ref psubst))
+                    if (!activityTypes.GetActivityTypesNPriority(ref resultText))
                     {
                         return 0;
                     }
                     if (log != null) log.WL("SolroviaPlugClass::SolroviaStart()::GAT:: Success");
                     Outcome = ExportPhase.VCARD_NOTE_GAT_SUCCESSFULL;
-                    ResultLabel.Text = psubst;
+                    ResultLabel.Text = resultText;
                     return 1;
                 }
 
@@ -306,14 +305,14 @@ namespace VelviBex
         }
 
 
-        bool LoadActivities(String CidTxt)
+        bool LoadActivities(String activityFilePath)
         {
             try
             {
                 if (activitiesSuppressed) return false;
 
                 if (log != null) log.WL("SolroviaPlugClass::PxActAct():: Started");
-                activityDataPath = CidTxt;
+                activityDataPath = activityFilePath;
 
                 activityReader = new ActivityImporter();
                 if (log != null)
