@@ -199,8 +199,7 @@ namespace VelviBex
         }
         private int ChooseContactIndex(int contactsFound)
         {
-            ExportMode _recyleOption = pxSettings.ConflictMode;
-            if (_recyleOption == ExportMode.Prompt)
+            if (pxSettings.ConflictMode == ExportMode.Prompt)
             {
                 return ShowPickerWithPrompt(contactsFound);
             }
@@ -247,7 +246,7 @@ namespace VelviBex
                 WriteUserFields(contactRecordRequired);
                 WriteContactEmails(contactRecordRequired);
 
-                switch ((SyncTarget)(int)pxSettings.AddressTarget)
+                switch ((SyncTarget)pxSettings.AddressTarget)
                 {
                     case SyncTarget.Business:
                         WriteContactBusiness(contactRecordRequired);
@@ -276,8 +275,8 @@ namespace VelviBex
             try
             {
                 companyRecord.Name = callerInfo.GetCompany();
-                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fldBizPhone = Framework.GetFieldDescriptor(FieldNames.MultilineAutomationID, true);
-                fldBizPhone.SetValue(companyRecord, callerInfo.GetCompany());
+                Act.Framework.MutableEntities.MutableEntityFieldDescriptor multilineField = Framework.GetFieldDescriptor(FieldNames.MultilineAutomationID, true);
+                multilineField.SetValue(companyRecord, callerInfo.GetCompany());
                 FillCompanyDetails(companyRecord);
                 if (pxSettings.UpdateCompanyAddress)
                     WriteCompanyAddress(companyRecord);
@@ -294,8 +293,8 @@ namespace VelviBex
         {
             try
             {
-                Act.Framework.MutableEntities.MutableEntityFieldDescriptor fldBizPhone = Framework.GetFieldDescriptor(FieldNames.MultilineAutomationID, true);
-                fldBizPhone.SetValue(companyRecordRequired, callerInfo.GetCompany());
+                Act.Framework.MutableEntities.MutableEntityFieldDescriptor multilineField = Framework.GetFieldDescriptor(FieldNames.MultilineAutomationID, true);
+                multilineField.SetValue(companyRecordRequired, callerInfo.GetCompany());
                 FillCompanyDetails(companyRecordRequired);
                 companyRecordRequired.Update();
             }
@@ -314,7 +313,7 @@ namespace VelviBex
                 WriteUserFields(contactRecordFoundInAf);
                 WriteContactEmails(contactRecordFoundInAf);
 
-                switch ((SyncTarget)(int)pxSettings.AddressTarget)
+                switch ((SyncTarget)pxSettings.AddressTarget)
                 {
                     case SyncTarget.Business:
                         WriteContactBusiness(contactRecordFoundInAf);
@@ -344,40 +343,40 @@ namespace VelviBex
             SetContactField(contactRecordFoundInAf, FieldNames.JobTitleAutomationID, callerInfo.GetJobTitle(), false);
 
         }
-        private void FillCompanyDetails(Act.Framework.Companies.Company contactRecordCompany)
+        private void FillCompanyDetails(Act.Framework.Companies.Company companyRecord)
         {
             try
             {
-                SetCompanyField(contactRecordCompany, companyFieldNames[0], callerInfo.GetCompany(), false);
+                SetCompanyField(companyRecord, companyFieldNames[0], callerInfo.GetCompany(), false);
                 if (callerInfo.GetBizAddress1().Length == 0
-                    || GetCompanyFieldValue(contactRecordCompany, companyFieldNames[1]) == callerInfo.GetBizAddress1())
+                    || GetCompanyFieldValue(companyRecord, companyFieldNames[1]) == callerInfo.GetBizAddress1())
                 {
-                    SetCompanyField(contactRecordCompany, companyFieldNames[2], callerInfo.GetBizAddress2(), false);
-                    SetCompanyField(contactRecordCompany, companyFieldNames[11], callerInfo.GetBizAddress3(), false);
+                    SetCompanyField(companyRecord, companyFieldNames[2], callerInfo.GetBizAddress2(), false);
+                    SetCompanyField(companyRecord, companyFieldNames[11], callerInfo.GetBizAddress3(), false);
                 }
                 else
                 {
-                    SetCompanyField(contactRecordCompany, companyFieldNames[1], callerInfo.GetBizAddress1(), true);
-                    SetCompanyField(contactRecordCompany, companyFieldNames[2], callerInfo.GetBizAddress2(), true);
-                    SetCompanyField(contactRecordCompany, companyFieldNames[11], callerInfo.GetBizAddress3(), true);
+                    SetCompanyField(companyRecord, companyFieldNames[1], callerInfo.GetBizAddress1(), true);
+                    SetCompanyField(companyRecord, companyFieldNames[2], callerInfo.GetBizAddress2(), true);
+                    SetCompanyField(companyRecord, companyFieldNames[11], callerInfo.GetBizAddress3(), true);
                 }
-                SetCompanyField(contactRecordCompany, companyFieldNames[3], callerInfo.GetBizCity(), false);
-                SetCompanyField(contactRecordCompany, companyFieldNames[4], callerInfo.GetBizState(), false);
-                SetCompanyField(contactRecordCompany, companyFieldNames[5], callerInfo.GetBizZip(), false);
-                SetCompanyField(contactRecordCompany, companyFieldNames[6], callerInfo.GetBizCountry(), false);
+                SetCompanyField(companyRecord, companyFieldNames[3], callerInfo.GetBizCity(), false);
+                SetCompanyField(companyRecord, companyFieldNames[4], callerInfo.GetBizState(), false);
+                SetCompanyField(companyRecord, companyFieldNames[5], callerInfo.GetBizZip(), false);
+                SetCompanyField(companyRecord, companyFieldNames[6], callerInfo.GetBizCountry(), false);
 
                 if (callerInfo.GetCompanyPhone().Length == 0
-                    || GetCompanyFieldValue(contactRecordCompany, companyFieldNames[7]) == callerInfo.GetCompanyPhone())
+                    || GetCompanyFieldValue(companyRecord, companyFieldNames[7]) == callerInfo.GetCompanyPhone())
                 {
-                    SetCompanyField(contactRecordCompany, companyFieldNames[8], callerInfo.GetCompanyPhoneExt(), false);
+                    SetCompanyField(companyRecord, companyFieldNames[8], callerInfo.GetCompanyPhoneExt(), false);
                 }
                 else
                 {
-                    SetCompanyField(contactRecordCompany, companyFieldNames[7], callerInfo.GetCompanyPhone(), true);
-                    SetCompanyField(contactRecordCompany, companyFieldNames[8], callerInfo.GetCompanyPhoneExt(), true);
+                    SetCompanyField(companyRecord, companyFieldNames[7], callerInfo.GetCompanyPhone(), true);
+                    SetCompanyField(companyRecord, companyFieldNames[8], callerInfo.GetCompanyPhoneExt(), true);
                 }
-                SetCompanyField(contactRecordCompany, companyFieldNames[9], callerInfo.GetCompanyFax(), false);
-                SetCompanyField(contactRecordCompany, companyFieldNames[10], callerInfo.GetCompanyWeb(), false);
+                SetCompanyField(companyRecord, companyFieldNames[9], callerInfo.GetCompanyFax(), false);
+                SetCompanyField(companyRecord, companyFieldNames[10], callerInfo.GetCompanyWeb(), false);
             }
             catch (Exception ex)
             {
