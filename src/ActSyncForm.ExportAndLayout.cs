@@ -26,8 +26,8 @@ namespace VelviBex
             try
             {
                 // Check CurrentView Type
-                string PivotView = application.CurrentViewName;
-                if (PivotView != "ContactDetailView")
+                string viewName = application.CurrentViewName;
+                if (viewName != "ContactDetailView")
                 {
                     System.Windows.Forms.MessageBox.Show("Please Return from Activity -> Contact Detail -> Communication \nor\npress 'Cancel' button!", pxSettings.DBname + " Plugin Error");
                     Outcome = ExportPhase.StandardSmsText;
@@ -50,31 +50,31 @@ namespace VelviBex
                     // Reset all defaults
                     string MsgSummary = "";
 
-                    ContactFieldExporter TheDatabase = new ContactFieldExporter(this.Framework);
+                    ContactFieldExporter exporter = new ContactFieldExporter(this.Framework);
 
-                    TheDatabase.SetCurrentContact(TheContact);
-                    TheDatabase.SetPxSettings(pxSettings);
+                    exporter.SetCurrentContact(TheContact);
+                    exporter.SetPxSettings(pxSettings);
 
                     // Share logging with the exporter
                     if (log != null)
                     {
-                        TheDatabase.SetLogClassPointer(this.log);       
+                        exporter.SetLogClassPointer(this.log);       
                     }
                     
 
-                    if (TheDatabase.GetCommonDetails(commonDetailFields))
+                    if (exporter.GetCommonDetails(commonDetailFields))
                     {
-                        bool GBiz = false, GHome = false;    
+                        bool bizFound = false, homeFound = false;    
 
                         // Get Business Details or Home Details accordingly
-                        GHome = TheDatabase.GetContactHomeDetails(contactHomeFields);
-                        GBiz = TheDatabase.GetContactBizDetails(bizDetailFields);
+                        homeFound = exporter.GetContactHomeDetails(contactHomeFields);
+                        bizFound = exporter.GetContactBizDetails(bizDetailFields);
 
-                        if (GBiz)
+                        if (bizFound)
                         {
-                            if (GHome)
+                            if (homeFound)
                             {
-                                TheDatabase.WritePxDataTofile(ref MsgSummary);
+                                exporter.WritePxDataTofile(ref MsgSummary);
                                 this.ResultLabel.Text = MsgSummary;
                                 return 1;
                             }
@@ -209,7 +209,7 @@ namespace VelviBex
         void UpdateStatusText()
         {
             string TheActionMsg = "";
-            string BottonMsg = "";
+            string statusText = "";
 
             switch (Outcome)
             {
@@ -238,18 +238,18 @@ namespace VelviBex
 
             if (pxSettings.Mode == ExportMode.Condo)
             {
-                BottonMsg = string.Format("{0} - CondoRegime {1}", TheActionMsg, System.Convert.ToInt32(pxSettings.CondoRegime));
+                statusText = string.Format("{0} - CondoRegime {1}", TheActionMsg, pxSettings.CondoRegime);
             }
             else
             {
-                BottonMsg = string.Format("{0}", TheActionMsg);
+                statusText = string.Format("{0}", TheActionMsg);
             }
 
-            StatusLabel.Text = BottonMsg;
+            StatusLabel.Text = statusText;
 
             if (log != null)
             {
-                log.WL("LOGGING: " + BottonMsg + " - continue [y/n]?");
+                log.WL("LOGGING: " + statusText + " - continue [y/n]?");
             }
 
         }
