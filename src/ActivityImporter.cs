@@ -16,8 +16,8 @@ namespace VelviBex
   public class ActivityImporter
   {
     public ActivityList ActivityInstances;
-    ArrayList pxArrayList = new ArrayList();
-    private int pxInt;
+    ArrayList activityRecords = new ArrayList();
+    private int activityCount;
     bool bDataAvailable;
     string[] pxActivityFileList;
     LogWriter pxLogWriter;
@@ -25,8 +25,8 @@ namespace VelviBex
 	public ActivityImporter()
 	{
         //Initialize pointer
-      pxArrayList.Clear();
-      pxInt = 0;
+      activityRecords.Clear();
+      activityCount = 0;
       bDataAvailable = false;
 
     }
@@ -38,7 +38,7 @@ namespace VelviBex
 
     public int GetCount()
     {
-      return pxInt;    
+      return activityCount;    
     }
 
     private enum ImportField
@@ -68,13 +68,11 @@ namespace VelviBex
     public bool ReadActivityData(string csActivityFile)
     {
         int pxDate = 1, pxMonth = 1, pxYear = 1, pxEDate = 1, pxEMonth = 1, pxEYear = 1;
-        string sValue, sVNames;
-        string[] Line1;
+        string sValue, key;
+        string[] keyValue;
             
         StreamReader pxSR;
-        DateTime kk;
-        DateTime kk1;
-        ActivityRecord actyIF;
+        ActivityRecord record;
         int i;
         string currentValue;
         int position;
@@ -107,12 +105,12 @@ namespace VelviBex
           pxEDate = 1;
           pxEMonth = 1;
           pxEYear = 1;
-          pxInt = 0;
+          activityCount = 0;
 
           using (pxSR = new StreamReader(csActivityFile))
           {
-          pxArrayList.Clear();
-          pxInt = 0;
+          activityRecords.Clear();
+          activityCount = 0;
           while ((sValue = pxSR.ReadLine()) != null)
           {
               if (sValue.Length == 0)
@@ -120,8 +118,8 @@ namespace VelviBex
                   continue;
               }
               pxActivityFileList = sValue.Split('&');
-              pxInt++;
-              actyIF = new ActivityRecord();
+              activityCount++;
+              record = new ActivityRecord();
 
               for (i = 0; i < (pxActivityFileList.Length - 1); i++)
               {
@@ -129,79 +127,77 @@ namespace VelviBex
                       bDataAvailable = true;
 
                   currentValue = pxActivityFileList[i];
-                  Line1 = currentValue.Split('=');
-                  sVNames = Line1[0];
-                  if (hash.ContainsKey(sVNames))
+                  keyValue = currentValue.Split('=');
+                  key = keyValue[0];
+                  if (hash.ContainsKey(key))
                   {
-                      switch ((int)hash[sVNames])
+                      switch ((int)hash[key])
                       {
                           case (int)ImportField.Regarding:
-                              actyIF.Regarding = Line1[1];
+                              record.Regarding = keyValue[1];
                               break;
 
                           case (int)ImportField.StartDay:
-                              pxDate = System.Convert.ToInt32(Line1[1]);
+                              pxDate = System.Convert.ToInt32(keyValue[1]);
                               break;
 
                           case (int)ImportField.StartMonth:
-                              pxMonth = System.Convert.ToInt32(Line1[1]);
+                              pxMonth = System.Convert.ToInt32(keyValue[1]);
                               break;
 
                           case (int)ImportField.StartYear:
-                              pxYear = System.Convert.ToInt32(Line1[1]);
+                              pxYear = System.Convert.ToInt32(keyValue[1]);
                               break;
 
                           case (int)ImportField.EndDay:
-                              pxEDate = System.Convert.ToInt32(Line1[1]);
+                              pxEDate = System.Convert.ToInt32(keyValue[1]);
                               break;
 
                           case (int)ImportField.EndMonth:
-                              pxEMonth = System.Convert.ToInt32(Line1[1]);
+                              pxEMonth = System.Convert.ToInt32(keyValue[1]);
                               break;
 
                           case (int)ImportField.EndYear:
-                              pxEYear = System.Convert.ToInt32(Line1[1]);
+                              pxEYear = System.Convert.ToInt32(keyValue[1]);
                               break;
 
                           case (int)ImportField.StartTime:
-                              if (Line1[1].CompareTo("NaN") != 0)
+                              if (keyValue[1].CompareTo("NaN") != 0)
                               {
-                                  actyIF.StartTime = System.DateTime.Parse(Line1[1]);
+                                  record.StartTime = System.DateTime.Parse(keyValue[1]);
                               }
                               else
                               {
-                                  actyIF.IsTimeless = true;
+                                  record.IsTimeless = true;
                               }
-                              kk = new System.DateTime(pxYear, pxMonth, pxDate, actyIF.StartTime.Hour, actyIF.StartTime.Minute, actyIF.StartTime.Second);
-                              actyIF.StartTime = kk;
+                              record.StartTime = new System.DateTime(pxYear, pxMonth, pxDate, record.StartTime.Hour, record.StartTime.Minute, record.StartTime.Second);
                               break;
 
                           case (int)ImportField.EndTime:
-                              if (Line1[1].CompareTo("NaN") != 0)
+                              if (keyValue[1].CompareTo("NaN") != 0)
                               {
-                                  actyIF.EndTime = System.DateTime.Parse(Line1[1]);
+                                  record.EndTime = System.DateTime.Parse(keyValue[1]);
                               }
-                              kk1 = new System.DateTime(pxEYear, pxEMonth, pxEDate, actyIF.EndTime.Hour, actyIF.EndTime.Minute, actyIF.EndTime.Second);
-                              actyIF.EndTime = kk1;
+                              record.EndTime = new System.DateTime(pxEYear, pxEMonth, pxEDate, record.EndTime.Hour, record.EndTime.Minute, record.EndTime.Second);
                               break;
 
                           case (int)ImportField.Description:
-                              actyIF.Description = Line1[1];
+                              record.Description = keyValue[1];
                               break;
 
                           case (int)ImportField.Notes:
-                              actyIF.Notes = Line1[1];
+                              record.Notes = keyValue[1];
                               break;
 
                           case (int)ImportField.Location:
-                              actyIF.Location = Line1[1];
+                              record.Location = keyValue[1];
                               break;
 
                           case (int)ImportField.LeadMinutes:
-                              sValue = Line1[1];
+                              sValue = keyValue[1];
                               if (sValue.CompareTo("NaN") == 0)// Compare String = 0
                               {
-                                  actyIF.IsAlarmed = false;
+                                  record.IsAlarmed = false;
                               }
                               else
                               {
@@ -210,7 +206,7 @@ namespace VelviBex
                                   {
                                       sValue = sValue.Substring(0, position);
                                       sValue.Trim();
-                                      actyIF.LeadMinutes = System.Convert.ToInt32(sValue); //For Activity setting
+                                      record.LeadMinutes = System.Convert.ToInt32(sValue); //For Activity setting
                                   }
                                   else
                                   {
@@ -220,24 +216,24 @@ namespace VelviBex
                               break;
 
                           case (int)ImportField.ActivityTypeName:
-                              actyIF.ActivityTypeName = Line1[1];
+                              record.ActivityTypeName = keyValue[1];
                               break;
 
                           case (int)ImportField.PriorityName:
-                              actyIF.PriorityName = Line1[1];
+                              record.PriorityName = keyValue[1];
                               break;
 
                           case (int)ImportField.SortOrder:
-                              actyIF.SortOrder = int.Parse(Line1[1]);
+                              record.SortOrder = int.Parse(keyValue[1]);
                               break;
 
                           case (int)ImportField.ActivityTypeId:
-                              actyIF.TypeId = int.Parse(Line1[1]);
+                              record.TypeId = int.Parse(keyValue[1]);
                               break;
                       }// end of switch key
                   }// end of if
               }// end of for
-              pxArrayList.Add(actyIF);
+              activityRecords.Add(record);
           }
           }
           return true;
@@ -259,78 +255,76 @@ namespace VelviBex
         try
         {
             int i;
-            ActivityRecord actyIF;
-            System.Guid[] myGuid = new System.Guid[1];
-            System.Guid[] Guides;
+            ActivityRecord record;
+            System.Guid[] activityIds = new System.Guid[1];
             if (!bDataAvailable)
             {
                 return false;
             }
-            if (pxArrayList.Count <= 0)
+            if (activityRecords.Count <= 0)
             {
                 return false;
             }
-            for (i = 0; i < pxArrayList.Count; i++)
+            for (i = 0; i < activityRecords.Count; i++)
             {
-                actyIF = (ActivityRecord)pxArrayList[i];
-                if (actyIF.TypeId != 0)
+                record = (ActivityRecord)activityRecords[i];
+                if (record.TypeId != 0)
                 {
-                    ActivityType ActyType = ACTFM.Activities.GetActivityType(actyIF.ActivityTypeName);
-                    if(ActyType != null)
+                    ActivityType activityType = ACTFM.Activities.GetActivityType(record.ActivityTypeName);
+                    if(activityType != null)
                     {
                         if(pxLogWriter != null)
                         {
                             pxLogWriter.WL("Before Act.CreateActivity()");
                         }
-                        ActivityTemplate Actyb = ACTFM.Activities.CreateActivity(ActyType);
+                        ActivityTemplate activity = ACTFM.Activities.CreateActivity(activityType);
                         if(pxLogWriter != null)
                         {
                             pxLogWriter.WL("After Act.CreateActivity()");
                         }
 
-                        if( Actyb != null)
+                        if( activity != null)
                         {
-                            Actyb.Regarding = actyIF.Regarding;
+                            activity.Regarding = record.Regarding;
 
-                            if (actyIF.IsTimeless == true)
+                            if (record.IsTimeless == true)
                             {
-                                Actyb.IsTimeless = true;
+                                activity.IsTimeless = true;
                             }
-                            else if (actyIF.ActivityTypeName.CompareTo("NOTE") == 0)
+                            else if (record.ActivityTypeName.CompareTo("NOTE") == 0)
                             {
-                                Actyb.IsTimeless = false;
+                                activity.IsTimeless = false;
                             }
 
-                            Actyb.StartTime = actyIF.StartTime;
-                            Actyb.EndTime = actyIF.EndTime;
-                            Actyb.Location = actyIF.Location;
-                            ActivityPriority actvyP = ACTFM.Activities.GetActivityPriority(actyIF.PriorityName);
+                            activity.StartTime = record.StartTime;
+                            activity.EndTime = record.EndTime;
+                            activity.Location = record.Location;
+                            ActivityPriority priority = ACTFM.Activities.GetActivityPriority(record.PriorityName);
 
-                            if (actvyP != null)
+                            if (priority != null)
                             {
-                              Actyb.Priority = actvyP;
-                              Actyb.Location = actyIF.Location;
+                              activity.Priority = priority;
+                              activity.Location = record.Location;
                               // Check alarm
-                              Actyb.IsAlarmed = actyIF.IsAlarmed;
-                              if (actyIF.IsAlarmed == true)
+                              activity.IsAlarmed = record.IsAlarmed;
+                              if (record.IsAlarmed == true)
                               {
-                                Actyb.LeadMinutes = actyIF.LeadMinutes;
+                                activity.LeadMinutes = record.LeadMinutes;
                               }
-                              Actyb.Type = ActyType;
+                              activity.Type = activityType;
                               // DB Contact setting
-                              Actyb.ActivityContacts.Add(newContact);
+                              activity.ActivityContacts.Add(newContact);
 
-                              Actyb.Update();
+                              activity.Update();
 
-                              Guides = new System.Guid[1]{Actyb.ActivityId};
-                              myGuid = Guides;
+                              activityIds = new System.Guid[1]{activity.ActivityId};
                             }
 
                         }
                     } // End of If contains setting
                 }
             }
-            ActivityInstances = ACTFM.Activities.GetActivityInstancesByActivityId(myGuid);
+            ActivityInstances = ACTFM.Activities.GetActivityInstancesByActivityId(activityIds);
             return true;
         }
         catch (Exception setError)
