@@ -31,37 +31,37 @@ namespace VelviBex
     /// </param>
     public bool GetActivityTypesNPriority(ref string sBuffer)
     {
-        ActivityType[] Actys;
+        ActivityType[] types;
         int j;
-        ActivityPriority[] kk;
+        ActivityPriority[] priorities;
         int i;
 
         try
         {
-            Actys = Framework.Activities.GetActivityTypes(true);
-            for (j = 0; j < Actys.Length; j++)
+            types = Framework.Activities.GetActivityTypes(true);
+            for (j = 0; j < types.Length; j++)
             {
-                if (Actys[j].IsActive == true)
+                if (types[j].IsActive == true)
                 {
-                    sBuffer += System.Convert.ToInt32(Actys[j].ActivityTypeId) + ValueSeparator + Actys[j].Name + ValueSeparator + System.Convert.ToString(1) + EntryEnd;
+                    sBuffer += types[j].ActivityTypeId + ValueSeparator + types[j].Name + ValueSeparator + System.Convert.ToString(1) + EntryEnd;
                 }
                 else
                 {
-                    sBuffer += System.Convert.ToInt32(Actys[j].ActivityTypeId) + ValueSeparator + Actys[j].Name + ValueSeparator + System.Convert.ToString(0) + EntryEnd;
+                    sBuffer += types[j].ActivityTypeId + ValueSeparator + types[j].Name + ValueSeparator + System.Convert.ToString(0) + EntryEnd;
                 }
             }
             sBuffer = sBuffer + FieldSeparator;
 
-            kk = Framework.Activities.GetActivityPriorities(false);
-            for (i = 0; i < kk.Length; i++)
+            priorities = Framework.Activities.GetActivityPriorities(false);
+            for (i = 0; i < priorities.Length; i++)
             {
-                if (kk[i].IsActive == true)
+                if (priorities[i].IsActive == true)
                 {
-                    sBuffer += System.Convert.ToInt32(kk[i].Id) + ValueSeparator + kk[i].Name + ValueSeparator + System.Convert.ToString(1) + EntryEnd;
+                    sBuffer += priorities[i].Id + ValueSeparator + priorities[i].Name + ValueSeparator + System.Convert.ToString(1) + EntryEnd;
                 }
                 else
                 {
-                    sBuffer += System.Convert.ToInt32(kk[i].Id) + ValueSeparator + kk[i].Name + ValueSeparator + System.Convert.ToString(0) + EntryEnd;
+                    sBuffer += priorities[i].Id + ValueSeparator + priorities[i].Name + ValueSeparator + System.Convert.ToString(0) + EntryEnd;
                 }
             }
             return true;
@@ -84,29 +84,29 @@ namespace VelviBex
         {
             int iMax = -1;
             int iActyID = 0;
-            int iActProgressID = -1;
+            int activeFlag = -1;
             int iPrevActyID = -1;
             int iPrevActInd = -1;
             int i;
             string sRegistry;
             string sChangedString;
             string bufferstring;
-            PriorityStore TSetReg = new PriorityStore();
+            PriorityStore store = new PriorityStore();
 
             ActivityType[] actyType;
             string separator;
 
             if (bIsUpdate == true)
             {
-                iMax = System.Convert.ToInt32(TSetReg.Read("ACTYnum"));
+                iMax = System.Convert.ToInt32(store.Read("ACTYnum"));
                 iActyID = ActyType.ActivityTypeId;
                 if (ActyType.IsActive == true)
                 {
-                    iActProgressID = 1;
+                    activeFlag = 1;
                 }
                 else
                 {
-                    iActProgressID = 0;
+                    activeFlag = 0;
                 }
 
                 for (i = 0; i < iMax; i++)
@@ -115,7 +115,7 @@ namespace VelviBex
                     sRegistry += i.ToString();
 
                     sChangedString = ActyType.Name.ToString();
-                    bufferstring = System.Convert.ToString(TSetReg.Read(sRegistry));
+                    bufferstring = System.Convert.ToString(store.Read(sRegistry));
                     separator = bufferstring;
 
                     iPrevActInd = separator.IndexOf(FieldSeparator);
@@ -141,23 +141,23 @@ namespace VelviBex
                     {
                         if (sChanged == null)
                         {
-                            iActProgressID = 0;
-                            string smallString = "";
+                            activeFlag = 0;
+                            string entry = "";
                             if (separator.CompareTo(sChangedString) == 0)
                             {
                                 iPrevActInd = bufferstring.IndexOf(ValueSeparator);
                                 if (iPrevActInd > 0)
                                 {
                                     bufferstring = bufferstring.Substring(0, iPrevActInd + ValueSeparator.Length);
-                                    bufferstring += System.Convert.ToInt32(iActProgressID);
-                                    smallString = bufferstring;
+                                    bufferstring += System.Convert.ToInt32(activeFlag);
+                                    entry = bufferstring;
                                 }
                             }
                             else
                             {
-                                smallString = System.Convert.ToString(iActyID) + FieldSeparator + separator + FieldSeparator + sChangedString + ValueSeparator + System.Convert.ToString(iActProgressID);
+                                entry = System.Convert.ToString(iActyID) + FieldSeparator + separator + FieldSeparator + sChangedString + ValueSeparator + System.Convert.ToString(activeFlag);
                             }
-                            TSetReg.Write(sRegistry, smallString);
+                            store.Write(sRegistry, entry);
                             break;
                         }
                         else
@@ -168,8 +168,8 @@ namespace VelviBex
                             }
                             else
                             {
-                                string mystring = System.Convert.ToString(iActyID) + FieldSeparator + separator + FieldSeparator + sChanged + ValueSeparator + System.Convert.ToString(iActProgressID);
-                                TSetReg.Write(sRegistry, mystring);
+                                string entry = System.Convert.ToString(iActyID) + FieldSeparator + separator + FieldSeparator + sChanged + ValueSeparator + System.Convert.ToString(activeFlag);
+                                store.Write(sRegistry, entry);
                                 break;
                             }
                         }
@@ -188,19 +188,19 @@ namespace VelviBex
                     iPrevActyID = actyType[i].ActivityTypeId;
                     if (actyType[i].IsActive == true)
                     {
-                        iActProgressID = 1;
+                        activeFlag = 1;
                     }
                     else
                     {
-                        iActProgressID = 0;
+                        activeFlag = 0;
                     }
 
-                    string mystring5 = System.Convert.ToString(iPrevActyID) + FieldSeparator + sChangedString + ValueSeparator + System.Convert.ToString(iActProgressID);
-                    TSetReg.Write(sRegistry, mystring5);
+                    string entry = System.Convert.ToString(iPrevActyID) + FieldSeparator + sChangedString + ValueSeparator + System.Convert.ToString(activeFlag);
+                    store.Write(sRegistry, entry);
                 }
 
-                TSetReg.Write("ACTYnum", actyType.Length);
-                TSetReg.Write("MaxnKey", 1);
+                store.Write("ACTYnum", actyType.Length);
+                store.Write("MaxnKey", 1);
             }
         }
         catch (Exception updateError)
@@ -222,29 +222,29 @@ namespace VelviBex
 
           int iActyID = -1;
           int iPrevActyID = -1;
-          int iActProgressID = 0;
+          int activeFlag = 0;
           int iPrevActInd = -1;
           int j;
           int iMax = -1;
           iActyID = ActyType.ActivityTypeId;
 
-          string kString = ActyType.Name.ToString();
-          PriorityStore TSetReg = new PriorityStore();
-          iMax = System.Convert.ToInt32(TSetReg.Read("ACTYnum"));
+          string typeName = ActyType.Name.ToString();
+          PriorityStore store = new PriorityStore();
+          iMax = System.Convert.ToInt32(store.Read("ACTYnum"));
           if (ActyType.IsActive == true)
           {
-              iActProgressID = 1;
+              activeFlag = 1;
           }
           else
           {
-              iActProgressID = 0;
+              activeFlag = 0;
           }
 
           for (j = 0; j < iMax; j++)
           {
               sRegistry = "ACTYDATAKEY";
               sRegistry += j.ToString();
-              string bufferstring = System.Convert.ToString(TSetReg.Read(sRegistry));
+              string bufferstring = System.Convert.ToString(store.Read(sRegistry));
               string sChangedString = bufferstring;
               string separator = bufferstring;
               iPrevActInd = separator.IndexOf(FieldSeparator);
@@ -269,21 +269,19 @@ namespace VelviBex
                               sChangedString = sChangedString.Substring(0, iTmpInd);
                           }
 
-                          string encodeString = System.Convert.ToString(iActyID) + FieldSeparator + sChangedString + FieldSeparator + kString + ValueSeparator;
-                          string middleString;
+                          string encodeString = System.Convert.ToString(iActyID) + FieldSeparator + sChangedString + FieldSeparator + typeName + ValueSeparator;
 
-                          if (sChangedString.CompareTo(kString) == 0)
+                          if (sChangedString.CompareTo(typeName) == 0)
                           {
                               iTmpInd = bufferstring.IndexOf(ValueSeparator);
                               if (iTmpInd > 0)
                               {
                                   bufferstring = bufferstring.Substring(0, iTmpInd + ValueSeparator.Length);
-                                  middleString = bufferstring;
-                                  encodeString = middleString;
+                                  encodeString = bufferstring;
                               }
                           }
 
-                          if (iActProgressID == 1)
+                          if (activeFlag == 1)
                           {
                               encodeString += System.Convert.ToInt32(1);
                           }
@@ -293,7 +291,7 @@ namespace VelviBex
                           }
 
                           // write
-                          TSetReg.Write(sRegistry, encodeString);
+                          store.Write(sRegistry, encodeString);
                           return;
                       } // End of if iTmpInd
                   }
@@ -304,13 +302,13 @@ namespace VelviBex
           sRegistry = "ACTYDATAKEY";
           sRegistry += iMax.ToString();
 
-          string pmswString = System.Convert.ToString(iActyID) + FieldSeparator + kString + ValueSeparator + System.Convert.ToString(iActProgressID);
+          string entry = System.Convert.ToString(iActyID) + FieldSeparator + typeName + ValueSeparator + System.Convert.ToString(activeFlag);
 
           // write
-          TSetReg.Write(sRegistry, pmswString);
+          store.Write(sRegistry, entry);
           iMax = iMax + 1;
-          TSetReg.Write("ACTYnum", iMax);
-          TSetReg.Write("MaxnKey", 1);
+          store.Write("ACTYnum", iMax);
+          store.Write("MaxnKey", 1);
       }
       catch (Exception insertError)
       {
