@@ -21,55 +21,55 @@ namespace VelviBex
 
         public bool GetAllPriorities()
         {
-            int id, x;
-            string xstr, origStr, name, strFinal;
-            PriorityStore actSettings;
-            ActivityPriority[] acts;
+            int id, activeFlag;
+            string key, origStr, name, strFinal;
+            RegistryStore store;
+            ActivityPriority[] priorities;
 
             try
             {
                 id = -1;
-                x = 0;
-                xstr = null;
+                activeFlag = 0;
+                key = null;
                 origStr = null;
                 name = null;
                 strFinal = null;
-                actSettings = new PriorityStore();
-                acts = Framework.Activities.GetActivityPriorities(false);
+                store = new RegistryStore();
+                priorities = Framework.Activities.GetActivityPriorities(false);
 
-                for (int i = 0; i < acts.Length; i++)
+                for (int i = 0; i < priorities.Length; i++)
                 {
-                    xstr = String.Intern("Priority" + "PXACT");
-                    xstr += i.ToString();
-                    name = acts[i].Name;
-                    id = acts[i].Id;
-                    if (acts[i].IsActive)
+                    key = String.Intern("Priority" + "PXACT");
+                    key += i.ToString();
+                    name = priorities[i].Name;
+                    id = priorities[i].Id;
+                    if (priorities[i].IsActive)
                     {
-                        x = 1;
+                        activeFlag = 1;
                     }
                     else
                     {
-                        x = 0;
+                        activeFlag = 0;
                     }
 
-                    origStr = Convert.ToString(actSettings.Read(xstr));
+                    origStr = Convert.ToString(store.Read(key));
 
                     if (origStr.Equals("") || origStr == null)
                     {
-                        strFinal = id + FieldSeparator + name + StateSeparator + x;
+                        strFinal = id + FieldSeparator + name + StateSeparator + activeFlag;
                     }
                     else
                     {
-                        strFinal = ActivityPriorityUpdate(acts[i], origStr);
+                        strFinal = ActivityPriorityUpdate(priorities[i], origStr);
 
                     }
-                    actSettings.Write(xstr, strFinal);
+                    store.Write(key, strFinal);
                 }
 
-                ActivityPriority tact = Framework.Activities.GetDefaultPriority();
-                actSettings.Write(String.Intern("pxactDef-xactivity"), tact.Name);
-                actSettings.Write(String.Intern("NumPrioritiesPXAct"), acts.Length);
-                actSettings.Write(String.Intern("LastPriorityImported"), 1);
+                ActivityPriority defaultPriority = Framework.Activities.GetDefaultPriority();
+                store.Write(String.Intern("pxactDef-xactivity"), defaultPriority.Name);
+                store.Write(String.Intern("NumPrioritiesPXAct"), priorities.Length);
+                store.Write(String.Intern("LastPriorityImported"), 1);
 
                 return true;
             }
@@ -86,7 +86,7 @@ namespace VelviBex
         {
             try
             {
-                int id = -1, x = 0;
+                int id = -1, activeFlag = 0;
                 string strID = null, origActiveStr = null, name;
 
                 string origStr = Orig;
@@ -96,11 +96,11 @@ namespace VelviBex
                 }
                 if (actpri.IsActive) // active
                 {
-                    x = 1;
+                    activeFlag = 1;
                 }
                 else
                 {
-                    x = 0;
+                    activeFlag = 0;
                 }
                 name = actpri.Name;
 
@@ -115,7 +115,7 @@ namespace VelviBex
                         origActiveStr = origStr.Substring(id + FieldSeparator.Length);
                         if (origActiveStr.CompareTo(name) == 0)
                         {
-                            strID = origStr + StateSeparator + Convert.ToString(x);
+                            strID = origStr + StateSeparator + Convert.ToString(activeFlag);
                             return strID;
                         } // if name
                     } // if id
@@ -144,7 +144,7 @@ namespace VelviBex
                     {
                         origActiveStr = origStr.Substring(0, id);
                         strID = strID + origActiveStr + FieldSeparator + name + StateSeparator;
-                        strID += Convert.ToString(x);
+                        strID += Convert.ToString(activeFlag);
                     }
                 }
 

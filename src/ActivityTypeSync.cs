@@ -91,7 +91,7 @@ namespace VelviBex
             string sRegistry;
             string sChangedString;
             string bufferstring;
-            PriorityStore store = new PriorityStore();
+            RegistryStore store = new RegistryStore();
 
             ActivityType[] actyType;
             string separator;
@@ -229,7 +229,7 @@ namespace VelviBex
           iActyID = ActyType.ActivityTypeId;
 
           string typeName = ActyType.Name.ToString();
-          PriorityStore store = new PriorityStore();
+          RegistryStore store = new RegistryStore();
           iMax = System.Convert.ToInt32(store.Read("ACTYnum"));
           if (ActyType.IsActive == true)
           {

@@ -203,11 +203,11 @@ namespace VelviBex.Tests
     // The plug-in's mirror of the host's activity types and priorities in its registry key.
     public class MirrorTests
     {
-        private static readonly PriorityStore Store = new PriorityStore();
+        private static readonly RegistryStore Store = new RegistryStore();
 
         private static Host Load()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(PriorityStore.KeyPath, false);
+            Registry.CurrentUser.DeleteSubKeyTree(RegistryStore.KeyPath, false);
             return new Host();
         }
 

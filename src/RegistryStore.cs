@@ -5,7 +5,7 @@ namespace VelviBex
     /// <summary>
     /// Named values kept under the plug-in's key of the current user's registry.
     /// </summary>
-    public class PriorityStore
+    public class RegistryStore
     {
         public const string KeyPath = @"Software\VelviBex";
 
