@@ -449,7 +449,7 @@ namespace VelviBex
 					if (descriptor.ColumnName.Length != 0 && descriptor.ColumnName.IndexOf("Contacts", 0) >= 0 && descriptor.ACTFieldType != FieldDataType.YesNoCheck && descriptor.ACTFieldType != FieldDataType.MemoNote)
 					{
 						string columnPath = ((Act.Framework.ComponentModel.DBFieldDescriptor) descriptor).TableName.Trim() + "." + ((Act.Framework.ComponentModel.DBFieldDescriptor) descriptor).ColumnName.Trim();
-						contactFieldMap.AddAsNewRReplace(fieldKey, columnPath);
+						contactFieldMap.AddOrReplace(fieldKey, columnPath);
 						fieldKey++;
 						displayNames = displayNames + ((MemberDescriptor) descriptor).DisplayName + "|";	
 					}

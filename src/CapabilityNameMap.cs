@@ -51,7 +51,7 @@ namespace VelviBex
             this.Dictionary.Clear();           
         }
 
-        public void AddAsNewRReplace(int capId, string DisplayName)
+        public void AddOrReplace(int capId, string DisplayName)
         {
             if (this.Dictionary.Contains(capId))
             {

@@ -13,24 +13,24 @@ namespace VelviBex
         public void AddDefaultKeyValuePairs()
         {
             //Add a new key-value pair to the DictionaryBase instance
-            Dictionary.Add((object)128, "numCniContrat");
-            Dictionary.Add((object)129, "numCompteClient");
-            Dictionary.Add((object)130, "libelleOffreTelebalanceRapport");
-            Dictionary.Add((object)131, "codeDossier");
-            Dictionary.Add((object)132, "codePointFacturationMalin");
-            Dictionary.Add((object)133, "prmIdentification");
-            Dictionary.Add((object)134, "datePriseEffetOffreTelebalanceRapport");
-            Dictionary.Add((object)135, "nniPointFacturation");
-            Dictionary.Add((object)136, "nomClient");
-            Dictionary.Add((object)137, "raisonSociale");
-            Dictionary.Add((object)138, "statutSiteRapport");
-            Dictionary.Add((object)68, "adresseSite");
+            Dictionary.Add(128, "numCniContrat");
+            Dictionary.Add(129, "numCompteClient");
+            Dictionary.Add(130, "libelleOffreTelebalanceRapport");
+            Dictionary.Add(131, "codeDossier");
+            Dictionary.Add(132, "codePointFacturationMalin");
+            Dictionary.Add(133, "prmIdentification");
+            Dictionary.Add(134, "datePriseEffetOffreTelebalanceRapport");
+            Dictionary.Add(135, "nniPointFacturation");
+            Dictionary.Add(136, "nomClient");
+            Dictionary.Add(137, "raisonSociale");
+            Dictionary.Add(138, "statutSiteRapport");
+            Dictionary.Add(68, "adresseSite");
 
 
-            Dictionary.Add((object)140, "numFacture");
-            Dictionary.Add((object)141, "typeFacture");
-            Dictionary.Add((object)142, "natureFacture");
-            Dictionary.Add((object)143, "commentaire");
+            Dictionary.Add(140, "numFacture");
+            Dictionary.Add(141, "typeFacture");
+            Dictionary.Add(142, "natureFacture");
+            Dictionary.Add(143, "commentaire");
         }
 
         /// <summary>
@@ -51,15 +51,15 @@ namespace VelviBex
             Dictionary.Clear();
         }
 
-        public void AddAsNewRReplace(int capId,string ColumnName)
+        public void AddOrReplace(int capId,string ColumnName)
         {
             //replace a key-value pair
-            if (this.Dictionary.Contains((object)capId))
+            if (this.Dictionary.Contains(capId))
             {
                 Dictionary.Remove(capId);
-                Dictionary.Add((object)capId, ColumnName);
+                Dictionary.Add(capId, ColumnName);
             }
-            else { Dictionary.Add((object)capId, ColumnName); }
+            else { Dictionary.Add(capId, ColumnName); }
         }
 
     }

@@ -49,9 +49,9 @@ namespace VelviBex.Tests
             Assert.Equal(16, columns.Count);
             Assert.Equal(19, capabilities.Count);
 
-            columns.AddAsNewRReplace(68, "Contacts.Site");
-            capabilities.AddAsNewRReplace(68, "Site");
-            columns.AddAsNewRReplace(200, "Contacts.New");
+            columns.AddOrReplace(68, "Contacts.Site");
+            capabilities.AddOrReplace(68, "Site");
+            columns.AddOrReplace(200, "Contacts.New");
             Assert.Equal(17, columns.Count);
             Assert.Equal("Contacts.Site", columns.Cast<System.Collections.DictionaryEntry>().Single(e => (int)e.Key == 68).Value);
             Assert.Equal("Site", capabilities.Cast<System.Collections.DictionaryEntry>().Single(e => (int)e.Key == 68).Value);
