@@ -37,41 +37,41 @@ namespace VelviBex
                 if (logWriter != null) logWriter.WL(String.Intern(@"Entering Add A Group subroutine"));
                 Act.Framework.Groups.GroupList groups = Framework.Groups.GetGroups(null);
 
-                Group tempGroup = null;
+                Group group = null;
                 if (groups == null || groups.Count == 0)
                 {
-                    tempGroup = Framework.Groups.CreateGroup();
-                    tempGroup.Name = sGroupName;
-                    tempGroup.Update();
+                    group = Framework.Groups.CreateGroup();
+                    group.Name = sGroupName;
+                    group.Update();
                     if ((logWriter != null)) logWriter.WL(String.Intern(@"List of Groups is NULL or Zero.  Created new Static Group labeled ") + sGroupName + String.Intern(@" and will use that."));
                 }
                 else
                 {
-                    tempGroup = null;
+                    group = null;
                     for (int i = 0; i < groups.Count; i++)
                     {
                         if (groups[i].ToString() == sGroupName)
                         {
                             if (logWriter != null) logWriter.WL(String.Intern(@"Found our Group.  Now will use it."));
-                            tempGroup = groups[i];
+                            group = groups[i];
                             break;
                         }
 
                     }
                 }
 
-                if (tempGroup == null)
+                if (group == null)
                 {
-                    tempGroup = Framework.Groups.CreateGroup();
-                    tempGroup.Name = sGroupName;
-                    tempGroup.Update();
+                    group = Framework.Groups.CreateGroup();
+                    group.Name = sGroupName;
+                    group.Update();
                     if (logWriter != null) logWriter.WL(String.Intern(@"Could not find the Group labeled, ") + sGroupName + String.Intern(@".  Created a new Group for this plugin to use."));
                 }
                 else
                 {
                     contactSyncEnabled = true;
                 }
-                return tempGroup;
+                return group;
             }
             catch (Exception ex)
             {
@@ -86,31 +86,27 @@ namespace VelviBex
             {
                 if (logWriter != null) logWriter.WL("Starting Add Contacts To A Group");
 
-                ContactList clistCompareByNameOnly = null;
-                Group tempGroup;
-                Contact cIncoming = MyContact;
+                ContactList groupContacts = null;
+                Group group;
 
-                tempGroup = AddAGroup(sGroupName);
-                string sIncomingFullName = MyContact.FullName;
-                string sIncomingCompany = MyContact.Company;
+                group = AddAGroup(sGroupName);
 
                 if ((contactSyncEnabled == true))
                 {
-                    clistCompareByNameOnly = this.RetrieveGroupContacts(sGroupName);
-                    if (clistCompareByNameOnly.Count == 0)
+                    groupContacts = this.RetrieveGroupContacts(sGroupName);
+                    if (groupContacts.Count == 0)
                     {
-                        clistCompareByNameOnly = Framework.Contacts.GetContactAsContactList(cIncoming);
-                        tempGroup.AppendStaticContacts(clistCompareByNameOnly);
-                        tempGroup.Update();
+                        groupContacts = Framework.Contacts.GetContactAsContactList(MyContact);
+                        group.AppendStaticContacts(groupContacts);
+                        group.Update();
                     }
                     else
                     {
-                        isContactInGroup = clistCompareByNameOnly.Contains(cIncoming);
+                        isContactInGroup = groupContacts.Contains(MyContact);
                         if (!isContactInGroup)
                         {
-                            ContactList truTempContacts = Framework.Contacts.GetContactAsContactList(cIncoming);
-                            tempGroup.AppendStaticContacts(truTempContacts);
-                            tempGroup.Update();
+                            group.AppendStaticContacts(Framework.Contacts.GetContactAsContactList(MyContact));
+                            group.Update();
                             if (logWriter != null) logWriter.WL(String.Intern(@"Added the Contact: ") + sGroupName + String.Intern(@" to the Group: "));
                         }
                     }
