@@ -115,8 +115,7 @@ namespace VelviBex
 
         private string ExtractValue(string text)
         {
-            string                  value = text.Substring( text.IndexOf("=")+1 );
-            return value;
+            return text.Substring( text.IndexOf("=")+1 );
         }
 
   
@@ -243,7 +242,6 @@ namespace VelviBex
             {
                 if (log != null) 
                     log.WL("RTN3: GetCompany"); 
-                isMatch=false;
                 isMatch=IsCompanyMatch();
 				if(!isMatch)
 				{
@@ -366,10 +364,10 @@ namespace VelviBex
         {
             /* test a non-blank linked company name against the 'COMPANY' name */
 
-            string        lvcompanyname;
-            lvcompanyname = GetContactFieldValue(contact,commonDetailFields[1]);
+            string        companyName;
+            companyName = GetContactFieldValue(contact,commonDetailFields[1]);
             
-            if (lvcompanyname.Length==0)
+            if (companyName.Length==0)
             {
                 return 0;
             }
@@ -377,7 +375,7 @@ namespace VelviBex
             if (pxSettings.CallDirection==ExportMode.Incoming && !pxSettings.ShowDialogOption)
 				return 1;
 				
-			return AskCompanyChoice(lvcompanyname,callerInfo.GetCompany());
+			return AskCompanyChoice(companyName,callerInfo.GetCompany());
         }
 
         int SaveCompanyLink()

@@ -396,7 +396,7 @@ namespace VelviBex
 			return 0;
 		}
 
-		public bool GetUserFields(ref string UserFlds)
+		public bool GetUserFields(ref string userFields)
 		{
 			try
 			{
@@ -455,12 +455,12 @@ namespace VelviBex
 					}
 				}
 
-					UserFlds = "num|" + displayNames.Length + "|" + displayNames;
+					userFields = "num|" + displayNames.Length + "|" + displayNames;
 
 					if (log != null && ! isUserFieldsLogged)
 					{
 						isUserFieldsLogged = true;
-						log.WL("m.GetUserFields() UserFlds[" + UserFlds + "]");
+						log.WL("m.GetUserFields() UserFlds[" + userFields + "]");
 					}
 
 

@@ -64,13 +64,13 @@ namespace VelviBex
 		private System.ComponentModel.Container components = null;
 		private ActApplication application;
 
-		public ActSyncForm(ActApplication APP)
+		public ActSyncForm(ActApplication app)
 		{
 			InitializeComponent();
 			pxSettings.IsEnabled = true;
 			isLinking = false;
 			activitiesSuppressed = false;
-			application = APP;
+			application = app;
 		}
 	}
 }

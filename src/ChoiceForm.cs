@@ -294,7 +294,7 @@ namespace VelviBex
 
 		private void ChoiceForm_Load(object sender, System.EventArgs e)
 		{
-			short mt = 5;
+			short hiddenCount = 5;
 		
 			// show/hide options as necessary
 			option1Radio.Hide();
@@ -316,31 +316,31 @@ namespace VelviBex
 			{
 				option1Radio.Text = optionsText[0];
 				option1Radio.Show();
-				mt --;
+				hiddenCount --;
 			}
 			if (optionsText[1].Length > 0) 
 			{
 				option2Radio.Text = optionsText[1];
 				option2Radio.Show();
-				mt --;
+				hiddenCount --;
 			}
 			if (optionsText[2].Length > 0) 
 			{	
 				option3Radio.Text = optionsText[2];
 				option3Radio.Show();
-				mt --;
+				hiddenCount --;
 			}
 			if (optionsText[3].Length > 0) 
 			{		
 				option4Radio.Text = optionsText[3];
 				option4Radio.Show();
-				mt --;
+				hiddenCount --;
 			}
 			if (optionsText[4].Length > 0) 
 			{		
 				option5Radio.Text = optionsText[4];
 				option5Radio.Show();
-				mt --;
+				hiddenCount --;
 			}
 
 			// turn on / off any enabled flags
@@ -388,8 +388,8 @@ namespace VelviBex
 			}
 			
 			
-			optionsGroupBox.Height -= mt * option5Radio.Height;
-			this.Height -= mt * option5Radio.Height;
+			optionsGroupBox.Height -= hiddenCount * option5Radio.Height;
+			this.Height -= hiddenCount * option5Radio.Height;
 			
 		}
 

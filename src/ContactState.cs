@@ -171,11 +171,10 @@ public class ContactState
 	}
 	public AppKind SetCallerApp(long nCallerApp)
 	{
-		long csCallerApp = nCallerApp;
 		{
-			if (csCallerApp <= 6 && csCallerApp >= 0)
+			if (nCallerApp <= 6 && nCallerApp >= 0)
 			{
-				switch (((int)csCallerApp))
+				switch (nCallerApp)
 				{
 					case 0 : 
 					{
@@ -545,8 +544,7 @@ public class ContactState
 	}
 	private  void UpdateContactFlags()
 	{
-		string str = contactFlagsText;
-		string[] parts = str.Split(new char[] { '&' });
+		string[] parts = contactFlagsText.Split(new char[] { '&' });
 		matchCompanyOnName = false;
 		matchCompanyOnDivision = false;
 		matchCompanyOnPhone = false;
@@ -585,8 +583,7 @@ public class ContactState
 	}
 	private  void UpdatePhoneFlags()
 	{
-		string val = phoneFlagsText;
-		string[] strArray = val.Split(new char[] { '&' });
+		string[] strArray = phoneFlagsText.Split(new char[] { '&' });
 		matchContactOnName = false;
 		matchContactOnCompany = false;
 		matchContactOnEmail = false;
